@@ -1,0 +1,69 @@
+using UnityEngine;
+using System;
+
+public class Sound_Button : MonoBehaviour {
+
+	private UnityEngine.Object[] audioClips;
+	public int ContentID;
+	private String audio_path = "Sound/narration";
+
+	private Boolean Naration_Flag = true;
+	private Boolean Target_Flag = true;
+	private Boolean PlayCount;
+
+	// Use this for initialization
+	void Start () {
+		GetAudioClips ();
+	}
+
+	/// <summary>
+	/// LoadAll replaces the preallocated array, so its size comes from the number of assets in the
+	/// folder, not from 10.
+	/// </summary>
+	private void GetAudioClips() {
+		audioClips = new UnityEngine.Object[10];
+		audioClips = Resources.LoadAll (audio_path);
+		
+		transform.GetComponent<AudioSource> ().Stop ();
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		// Runs every frame; losing the marker stops narration and re-arms it for the next
+		// sighting.
+		CheckMarkerScript checkMarkerScript = GameObject.FindGameObjectWithTag ("TrackerCheck").GetComponent <CheckMarkerScript>();
+
+		if (checkMarkerScript.GetFoundContentID(ContentID)) {
+			Target_Flag = true;
+			PlaySoundState();
+		}else{
+			transform.GetComponent<AudioSource>().Stop();
+			Target_Flag = false;
+			PlayCount = false;
+			Naration_Flag = true;
+		}
+	}
+
+	private void PlaySoundState() {
+		GameObject helpObj = GameObject.FindGameObjectWithTag ("GUI_event");
+		Help_ExitScript helpScript = helpObj.GetComponent <Help_ExitScript>();
+		
+		if (helpScript.Sound_onclick) {
+			if (!transform.GetComponent<AudioSource>().isPlaying && Naration_Flag) {
+				transform.GetComponent<AudioSource>().loop = false;
+				// ContentID is 1-based; ContentID 1 plays the first loaded clip, and a value of 0
+				// or above the clip count throws.
+				transform.GetComponent<AudioSource>().clip = (AudioClip) audioClips[ContentID - 1];
+				transform.GetComponent<AudioSource>().Play();
+				Naration_Flag = false;
+				PlayCount = true;
+			}else if (helpScript.Sound_onclick && !Naration_Flag && !transform.GetComponent<AudioSource>().isPlaying && PlayCount) {
+				helpScript.Sound_onclick = false;
+			}
+		}else{
+			// Clearing the flag mid-play stops narration and allows a fresh start next time.
+			transform.GetComponent<AudioSource>().Stop();
+			Naration_Flag = true;
+		}
+	}
+}
