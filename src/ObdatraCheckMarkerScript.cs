@@ -12,7 +12,7 @@ public class ObdatraCheckMarkerScript : MonoBehaviour
 	
 	public int scriptNum;
 	
-	int maxContents = 3;
+	protected int maxContents = 3;
 	/// <summary>
 	/// Indexed by scriptNum-1, so pageID must be in 1..3. Any other value throws.
 	/// </summary>

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Vuforia;
 
 /// <summary>
 /// Touch joystick in the lower left; it works only while help and the photo view are closed and the

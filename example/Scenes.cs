@@ -1,0 +1,52 @@
+// The scenes as the scripts expect them: each public static method of Scenes builds the scene of
+// its name (the objects, tags, components, inspector values and animation clips that the scene's
+// scripts look up, and no more).
+using System;
+using System.Reflection;
+using UnityEngine;
+
+public static partial class Scenes
+{
+	/// <summary>Registers every scene builder with the player, under the method's name.</summary>
+	public static void RegisterAll()
+	{
+		foreach (MethodInfo m in typeof(Scenes).GetMethods(BindingFlags.Public | BindingFlags.Static))
+		{
+			if (m.GetParameters().Length == 0 && m.ReturnType == typeof(void) && m.Name != "RegisterAll")
+			{
+				Player.Register(m.Name, (Action)Delegate.CreateDelegate(typeof(Action), m));
+			}
+		}
+	}
+
+	static GameObject Obj(string name, string tag = null, Transform parent = null)
+	{
+		GameObject go = new GameObject(name, parent);
+		if (tag != null) go.tag = tag;
+		return go;
+	}
+
+	/// <summary>An AudioSource holding the clip at that Resources path (none when null).</summary>
+	static AudioSource Audio(GameObject go, string clipPath = null)
+	{
+		AudioSource source = go.AddComponent<AudioSource>();
+		if (clipPath != null) source.clip = (AudioClip)Resources.Load(clipPath);
+		return source;
+	}
+
+	/// <summary>An Animation with clips given as name, length in seconds, name, length, ...</summary>
+	static Animation Anim(GameObject go, params object[] clips)
+	{
+		Animation anim = go.AddComponent<Animation>();
+		for (int i = 0; i < clips.Length; i += 2) anim.AddClip((string)clips[i], Convert.ToSingle(clips[i + 1]));
+		return anim;
+	}
+
+	/// <summary>A blank texture of that size, named as the inspector would show it.</summary>
+	static Texture2D Blank(string name, int width, int height)
+	{
+		Texture2D t = new Texture2D(width, height, TextureFormat.RGB24, false);
+		t.name = name;
+		return t;
+	}
+}
