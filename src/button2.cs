@@ -42,6 +42,9 @@ public class button2 : MonoBehaviour {
 		float bgw = Screen.width * 0.55f;
 		float bgh= Screen.height *0.07f;
 		
+		loadbar = Resources.Load("Images/GUI/bar") as Texture2D;
+		loadbarbg = Resources.Load("Images/GUI/bar_bg") as Texture2D;
+		
 		barStyle = new GUIStyle ();
 		barStyle.alignment = TextAnchor.MiddleCenter;
 		barStyle.normal.background = loadbar;
