@@ -32,7 +32,7 @@ namespace Vuforia
 
 		public void RegisterOnPauseCallback(Action<bool> callback) { paused.Add(callback); }
 
-		internal static void Reset() { instance = null; }
+		internal static void Reset() { instance = null; CameraDevice.Instance.Restart(); }
 
 		internal static void Tick()
 		{
@@ -67,6 +67,9 @@ namespace Vuforia
 
 		/// <summary>The camera goes back to its normal focus when the app is paused.</summary>
 		internal void Reset() { SetFocusMode(FocusMode.FOCUS_MODE_NORMAL); }
+
+		/// <summary>A new scene starts the camera again, in its normal focus (not traced).</summary>
+		internal void Restart() { mode = FocusMode.FOCUS_MODE_NORMAL; }
 	}
 
 	public interface ITrackableEventHandler
