@@ -36,7 +36,6 @@ namespace UnityEngine
 		internal static void Release() { if (pressed) up = true; pressed = false; }
 
 		internal static void BeginGui() { guiUsed = false; }
-		internal static bool ClickUsed { get { return guiUsed; } }
 
 		/// <summary>True once per frame for a button under a mouse release: the event is then used.</summary>
 		internal static bool ClickIn(Rect r)

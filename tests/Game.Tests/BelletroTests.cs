@@ -50,12 +50,12 @@ public class BelletroTests : GameTest
 	{
 		Run("scene MainBelletro", "frames 1");
 		Player.TraceLines.Clear();
-		Run("press Que_ObdatraA");
+		Run("press Que_ObdatraA", "frames 1");
 		Assert.Equal(new[] { "audio GUI_base plays click" }, Player.TraceLines.ToArray());
 		Assert.True(Drawn("helpBox_Pink"));
 		Assert.False(Drawn("Que_ObdatraA") || Drawn("Home_ObdatraA"));
 
-		Run("press close");
+		Run("press close", "frames 1");
 		Assert.False(Drawn("helpBox_Pink") || Drawn("close"));
 		Assert.True(Drawn("Que_ObdatraA") && Drawn("Home_ObdatraA"));
 
