@@ -1,0 +1,136 @@
+// Scene MainPrincess: the Princess AR scene. Pages 1 = Cinderella, 2 = Belle, 3 = Rapunzel.
+using UnityEngine;
+using Vuforia;
+
+public static partial class Scenes
+{
+	public static void MainPrincess()
+	{
+		Obj("ARCamera", "MainCamera").AddComponent<Camera>();
+		Obj("ScreenMode", "ScreenMode").transform.position = new Vector3(0, -0.5f, 2);
+		GameObject lightPose = Obj("ScreenMode_Light", "ScreenMode_Light");
+		lightPose.transform.position = new Vector3(0, 2, -3);
+		lightPose.transform.localEulerAngles = new Vector3(30, 0, 0);
+
+		for (int i = 1; i <= 3; i++)
+		{
+			GameObject target = Obj("ImageTarget_" + i, "Target");
+			target.AddComponent<TrackableBehaviour>();
+			target.AddComponent<DefaultTrackableEventHandler>().pageID = i;
+		}
+		ObdatraCheckMarkerScript check = Obj("TrackerCheck", "TrackerCheck").AddComponent<ObdatraCheckMarkerScript>();
+
+		// The content root glides to ScreenMode when the card is lost; under it the page roots
+		// (TrackerCheck's Contents), each with its character.
+		GameObject content = Obj("Content");
+		content.AddComponent<ObdatraResetPosition>();
+		string[] ptc = { "PTC_cinderella", "PTC_bell", "PTC_Rapunzel" };
+		GameObject[] pages = new GameObject[3];
+		GameObject[] characters = new GameObject[3];
+		for (int i = 1; i <= 3; i++)
+		{
+			pages[i - 1] = Obj("Content_" + i, null, content.transform);
+			Audio(pages[i - 1]);
+			characters[i - 1] = Character(i, pages[i - 1].transform);
+			GameObject narration = Obj("Narration_" + i);
+			narration.AddComponent<ObdatraSound_Button>().ContentID = i;
+			Audio(narration);
+		}
+		check.Contents = pages;
+
+		// The particle sets stand outside the page roots, whose renderers TrackerCheck switches.
+		PTC_cinderella cinderella = PTC<PTC_cinderella>(ptc[0]);
+		cinderella.Target = characters[0];
+		cinderella.ContentID = 1;
+		PTC_bell bell = PTC<PTC_bell>(ptc[1]);
+		bell.Target = characters[1];
+		bell.ContentID = 2;
+		PTC_Rapunzel rapunzel = PTC<PTC_Rapunzel>(ptc[2]);
+		rapunzel.Target = characters[2];
+		rapunzel.ContentID = 3;
+		PTC<PTC_cinderellaTouch>(ptc[0] + "Touch");
+		PTC<PTC_bellTouch>(ptc[1] + "Touch");
+		PTC<PTC_RapunzelTouch>(ptc[2] + "Touch");
+
+		Particle_Position decoration = Obj("Particle_Position").AddComponent<Particle_Position>();
+		decoration.Target = characters[1];
+		decoration.ContentID = 2;
+		Obj("Particle_Position_fx", null, decoration.transform).AddComponent<Renderer>();
+
+		GameObject light = Obj("Light");
+		light.transform.position = new Vector3(0, 3, 0);
+		light.AddComponent<ObdatraResetPositionLight>();
+
+		GameObject guiBase = Obj("GUI_base", "GUI_base");
+		guiBase.AddComponent<ObdatraBasebuttonScript>();
+		Audio(guiBase, "Sound/click");
+		GameObject guiEvent = Obj("GUI_event", "GUI_event");
+		guiEvent.AddComponent<ObdatraHelp_ExitScript>();
+		Audio(guiEvent, "Sound/click");
+
+		ObdatraJoyStickScript joy = Obj("JoyStick", "JoyStick").AddComponent<ObdatraJoyStickScript>();
+		joy.Target1 = characters[0];
+		joy.Target2 = characters[1];
+		joy.Target3 = characters[2];
+
+		GameObject scan = Obj("Scan", "Scan");
+		Anim(scan, "ani01", 1);
+		Obj("Scan_guide", null, scan.transform).AddComponent<Renderer>();
+	}
+
+	/// <summary>Character i under its page root: clips, sound, scripts, ContentID i.</summary>
+	static GameObject Character(int i, Transform page)
+	{
+		GameObject c = Obj("Character_" + i, "Target1", page);
+		Anim(c, "enter", 2, "wait", 1, "walk", 1, "touch", 1);
+		Audio(c);
+		string clips = "Sound/Princess";
+		GameObject[] noFootEffects = new GameObject[0]; // an empty inspector array
+		if (i == 1)
+		{
+			GlobalScript_11 global = c.AddComponent<GlobalScript_11>();
+			global.ContentID = i;
+			global.audio_path = clips;
+			WalkScript11 walk = c.AddComponent<WalkScript11>();
+			walk.ContentID = i;
+			walk.audio_path = clips;
+			walk.footEffect = noFootEffects;
+		}
+		else if (i == 2)
+		{
+			GlobalScript_12 global = c.AddComponent<GlobalScript_12>();
+			global.ContentID = i;
+			global.audio_path = clips;
+			WalkScript12 walk = c.AddComponent<WalkScript12>();
+			walk.ContentID = i;
+			walk.audio_path = clips;
+			walk.footEffect = noFootEffects;
+		}
+		else
+		{
+			GlobalScript_13 global = c.AddComponent<GlobalScript_13>();
+			global.ContentID = i;
+			global.audio_path = clips;
+			WalkScript13 walk = c.AddComponent<WalkScript13>();
+			walk.ContentID = i;
+			walk.audio_path = clips;
+			walk.footEffect = noFootEffects;
+		}
+		c.AddComponent<ContentIDScript>().ContentID = i;
+		c.AddComponent<Renderer>();
+		c.AddComponent<Collider>();
+		return c;
+	}
+
+	/// <summary>A particle set: the script, an AudioSource and a child with particles and a renderer.</summary>
+	static T PTC<T>(string name) where T : MonoBehaviour, new()
+	{
+		GameObject go = Obj(name);
+		T script = go.AddComponent<T>();
+		Audio(go);
+		GameObject fx = Obj(name + "_fx", null, go.transform);
+		fx.AddComponent<ParticleSystem>();
+		fx.AddComponent<Renderer>();
+		return script;
+	}
+}
