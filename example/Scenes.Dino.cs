@@ -1,7 +1,6 @@
 // Scene globalsmart: the Dino AR scene (ten cards, their creatures, the menu bar, photo, top bar,
 // joystick, entrance particles and light).
 using UnityEngine;
-using Vuforia;
 
 public static partial class Scenes
 {
@@ -17,12 +16,7 @@ public static partial class Scenes
 		screenLight.transform.localPosition = new Vector3(1, 2, 0);
 		screenLight.transform.localEulerAngles = new Vector3(60, 0, 0);
 
-		for (int n = 1; n <= 10; n++)
-		{
-			GameObject card = Obj("Card" + n, "Target");
-			card.AddComponent<TrackableBehaviour>();
-			card.AddComponent<DefaultTrackableEventHandler>().pageID = n;
-		}
+		Targets("Card", 10);
 
 		CheckMarkerScript check = Obj("TrackerCheck", "TrackerCheck").AddComponent<CheckMarkerScript>();
 		Transform content = Obj("Content").transform;
@@ -88,12 +82,5 @@ public static partial class Scenes
 		narration.AddComponent<Sound_Button>().ContentID = n;
 		Audio(narration);
 		return dino;
-	}
-
-	/// <summary>An inspector field by name: GlobalScript_N and WalkScriptN share their field
-	/// names but no base class.</summary>
-	static void Inspector(Component script, string field, object value)
-	{
-		script.GetType().GetField(field).SetValue(script, value);
 	}
 }

@@ -1,6 +1,5 @@
 // Scene MainPrincess: the Princess AR scene. Pages 1 = Cinderella, 2 = Belle, 3 = Rapunzel.
 using UnityEngine;
-using Vuforia;
 
 public static partial class Scenes
 {
@@ -12,12 +11,7 @@ public static partial class Scenes
 		lightPose.transform.position = new Vector3(0, 2, -3);
 		lightPose.transform.localEulerAngles = new Vector3(30, 0, 0);
 
-		for (int i = 1; i <= 3; i++)
-		{
-			GameObject target = Obj("ImageTarget_" + i, "Target");
-			target.AddComponent<TrackableBehaviour>();
-			target.AddComponent<DefaultTrackableEventHandler>().pageID = i;
-		}
+		Targets("ImageTarget_", 3);
 		ObdatraCheckMarkerScript check = Obj("TrackerCheck", "TrackerCheck").AddComponent<ObdatraCheckMarkerScript>();
 
 		// The content root glides to ScreenMode when the card is lost; under it the page roots
@@ -26,17 +20,21 @@ public static partial class Scenes
 		content.AddComponent<ObdatraResetPosition>();
 		string[] ptc = { "PTC_cinderella", "PTC_bell", "PTC_Rapunzel" };
 		GameObject[] pages = new GameObject[3];
-		GameObject[] characters = new GameObject[3];
 		for (int i = 1; i <= 3; i++)
 		{
 			pages[i - 1] = Obj("Content_" + i, null, content.transform);
 			Audio(pages[i - 1]);
-			characters[i - 1] = Character(i, pages[i - 1].transform);
 			GameObject narration = Obj("Narration_" + i);
 			narration.AddComponent<ObdatraSound_Button>().ContentID = i;
 			Audio(narration);
 		}
 		check.Contents = pages;
+		GameObject[] characters =
+		{
+			Character<GlobalScript_11, WalkScript11>(1, pages[0].transform),
+			Character<GlobalScript_12, WalkScript12>(2, pages[1].transform),
+			Character<GlobalScript_13, WalkScript13>(3, pages[2].transform),
+		};
 
 		// The particle sets stand outside the page roots, whose renderers TrackerCheck switches.
 		PTC_cinderella cinderella = PTC<PTC_cinderella>(ptc[0]);
@@ -79,43 +77,17 @@ public static partial class Scenes
 	}
 
 	/// <summary>Character i under its page root: clips, sound, scripts, ContentID i.</summary>
-	static GameObject Character(int i, Transform page)
+	static GameObject Character<TGlobal, TWalk>(int i, Transform page) where TGlobal : MonoBehaviour, new() where TWalk : MonoBehaviour, new()
 	{
 		GameObject c = Obj("Character_" + i, "Target1", page);
 		Anim(c, "enter", 2, "wait", 1, "walk", 1, "touch", 1);
 		Audio(c);
-		string clips = "Sound/Princess";
-		GameObject[] noFootEffects = new GameObject[0]; // an empty inspector array
-		if (i == 1)
+		foreach (Component script in new Component[] { c.AddComponent<TGlobal>(), c.AddComponent<TWalk>() })
 		{
-			GlobalScript_11 global = c.AddComponent<GlobalScript_11>();
-			global.ContentID = i;
-			global.audio_path = clips;
-			WalkScript11 walk = c.AddComponent<WalkScript11>();
-			walk.ContentID = i;
-			walk.audio_path = clips;
-			walk.footEffect = noFootEffects;
+			Inspector(script, "ContentID", i);
+			Inspector(script, "audio_path", "Sound/Princess");
 		}
-		else if (i == 2)
-		{
-			GlobalScript_12 global = c.AddComponent<GlobalScript_12>();
-			global.ContentID = i;
-			global.audio_path = clips;
-			WalkScript12 walk = c.AddComponent<WalkScript12>();
-			walk.ContentID = i;
-			walk.audio_path = clips;
-			walk.footEffect = noFootEffects;
-		}
-		else
-		{
-			GlobalScript_13 global = c.AddComponent<GlobalScript_13>();
-			global.ContentID = i;
-			global.audio_path = clips;
-			WalkScript13 walk = c.AddComponent<WalkScript13>();
-			walk.ContentID = i;
-			walk.audio_path = clips;
-			walk.footEffect = noFootEffects;
-		}
+		Inspector(c.GetComponent<TWalk>(), "footEffect", new GameObject[0]); // an empty inspector array
 		c.AddComponent<ContentIDScript>().ContentID = i;
 		c.AddComponent<Renderer>();
 		c.AddComponent<Collider>();

@@ -42,6 +42,24 @@ public static partial class Scenes
 		return anim;
 	}
 
+	/// <summary>Image targets tagged Target, named prefix1.., whose handlers have pageID 1..count.</summary>
+	static void Targets(string prefix, int count)
+	{
+		for (int page = 1; page <= count; page++)
+		{
+			GameObject target = Obj(prefix + page, "Target");
+			target.AddComponent<Vuforia.TrackableBehaviour>();
+			target.AddComponent<Vuforia.DefaultTrackableEventHandler>().pageID = page;
+		}
+	}
+
+	/// <summary>An inspector field by name, for scripts that share field names but no base class
+	/// (GlobalScript_N, WalkScriptN).</summary>
+	static void Inspector(Component script, string field, object value)
+	{
+		script.GetType().GetField(field).SetValue(script, value);
+	}
+
 	/// <summary>A blank texture of that size, named as the inspector would show it.</summary>
 	static Texture2D Blank(string name, int width, int height)
 	{
