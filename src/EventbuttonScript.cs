@@ -115,14 +115,11 @@ public class EventbuttonScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Only the home button is drawn here; makeButtons needs OnGUI context and is called from
-	/// elsewhere, so calling it here too would draw the home button twice.
+	/// makeButtons needs OnGUI context, so it is called here; it draws the home button too.
 	/// </summary>
 	public void OnGUI () {
 
-		if (GUI.Button(FinishRect, string.Empty, FinishStyle)) {
-			Application.LoadLevel("eventTOsmart");
-		}
+		makeButtons ();
 	}
 
 	/// <summary>
