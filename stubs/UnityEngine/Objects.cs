@@ -183,7 +183,7 @@ namespace UnityEngine
 			if (p != null) p.children.Add(this);
 		}
 
-		public Quaternion localRotation
+		internal Quaternion localRotation
 		{
 			get { return rot; }
 			set { rot = value; hasEulerHint = false; }

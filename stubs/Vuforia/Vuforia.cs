@@ -85,8 +85,6 @@ namespace Vuforia
 		readonly List<ITrackableEventHandler> handlers = new List<ITrackableEventHandler>();
 		Status status = Status.NO_POSE;
 
-		public Status CurrentStatus { get { return status; } }
-
 		public void RegisterTrackableEventHandler(ITrackableEventHandler handler) { handlers.Add(handler); }
 
 		/// <summary>Host side: the camera finds (TRACKED) or loses (NO_POSE) this target.</summary>
