@@ -144,7 +144,7 @@ namespace UnityEngine
 		{
 			a %= 360f;
 			if (a < 0) a += 360f;
-			return a >= 359.9995f ? 0f : a;
+			return a >= 359.9995f ? 0f : a + 0f;
 		}
 	}
 }
