@@ -44,12 +44,7 @@ public static partial class Scenes
 		light.AddComponent<LightControl>();
 		light.AddComponent<ResetPositionLight>();
 
-		GameObject guiBase = Obj("GUI_base", "GUI_base");
-		guiBase.AddComponent<BasebuttonScript>();
-		Audio(guiBase, "Sound/click");
-		GameObject guiEvent = Obj("GUI_event", "GUI_event");
-		guiEvent.AddComponent<Help_ExitScript>();
-		Audio(guiEvent, "Sound/click");
+		GuiObjects<BasebuttonScript, Help_ExitScript>();
 
 		JoyStickScript joy = Obj("JoyStick", "JoyStick").AddComponent<JoyStickScript>();
 		joy.Target1 = dinos[0]; joy.Target2 = dinos[1]; joy.Target3 = dinos[2]; joy.Target4 = dinos[3];

@@ -59,12 +59,7 @@ public static partial class Scenes
 		light.transform.position = new Vector3(0, 3, 0);
 		light.AddComponent<ObdatraResetPositionLight>();
 
-		GameObject guiBase = Obj("GUI_base", "GUI_base");
-		guiBase.AddComponent<ObdatraBasebuttonScript>();
-		Audio(guiBase, "Sound/click");
-		GameObject guiEvent = Obj("GUI_event", "GUI_event");
-		guiEvent.AddComponent<ObdatraHelp_ExitScript>();
-		Audio(guiEvent, "Sound/click");
+		GuiObjects<ObdatraBasebuttonScript, ObdatraHelp_ExitScript>();
 
 		ObdatraJoyStickScript joy = Obj("JoyStick", "JoyStick").AddComponent<ObdatraJoyStickScript>();
 		joy.Target1 = characters[0];

@@ -42,6 +42,18 @@ public static partial class Scenes
 		return anim;
 	}
 
+	/// <summary>The AR scenes' GUI objects: GUI_base with the menu bar's script, GUI_event with the
+	/// top bar's, each with an AudioSource holding the click.</summary>
+	static void GuiObjects<TBase, TEvent>() where TBase : MonoBehaviour, new() where TEvent : MonoBehaviour, new()
+	{
+		GameObject guiBase = Obj("GUI_base", "GUI_base");
+		guiBase.AddComponent<TBase>();
+		Audio(guiBase, "Sound/click");
+		GameObject guiEvent = Obj("GUI_event", "GUI_event");
+		guiEvent.AddComponent<TEvent>();
+		Audio(guiEvent, "Sound/click");
+	}
+
 	/// <summary>Image targets tagged Target, named prefix1.., whose handlers have pageID 1..count.</summary>
 	static void Targets(string prefix, int count)
 	{

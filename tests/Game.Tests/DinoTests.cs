@@ -11,7 +11,6 @@ public class DinoTests : GameTest
 	const string PhotoFolder = "/mnt/sdcard/DCIM/ARCard/";
 
 	static T Script<T>(string name) where T : Component { return Player.Find(name).GetComponent<T>(); }
-	static bool Visible(string name) { return Script<Renderer>(name).enabled; }
 	static string Pos(string name) { return Player.Find(name).transform.localPosition.ToString(); }
 	static string Rot(string name) { return Player.Find(name).transform.rotation.ToString(); }
 	static float Yaw(string name) { return Player.Find(name).transform.localEulerAngles.y; }

@@ -42,6 +42,11 @@ public abstract class GameTest : IDisposable
 		return Player.Drawn.Exists(d => d.Texture == texture);
 	}
 
+	protected static bool Visible(string name)
+	{
+		return Player.Find(name).GetComponent<Renderer>().enabled;
+	}
+
 	/// <summary>Runs the example as a child process with these commands on standard input.</summary>
 	protected (int ExitCode, string Output) RunExample(string commands)
 	{

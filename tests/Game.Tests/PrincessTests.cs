@@ -14,7 +14,6 @@ public class PrincessTests : GameTest
 	}
 
 	static GameObject Find(string name) { return Player.Find(name); }
-	static bool Visible(string name) { return Find(name).GetComponent<Renderer>().enabled; }
 	static string Position(string name) { return Find(name).transform.position.ToString(); }
 	static ObdatraCheckMarkerScript Check() { return Find("TrackerCheck").GetComponent<ObdatraCheckMarkerScript>(); }
 	static int Count(string line) { return Player.TraceLines.FindAll(l => l == line).Count; }
