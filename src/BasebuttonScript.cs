@@ -473,9 +473,10 @@ public class BasebuttonScript : MonoBehaviour
                 GUI.Label(PhotoBackRect, string.Empty, PhotoBackStyle);
                 GUI.Label(PhotoBoxRect, string.Empty, PhotoBoxStyle);
 
-                // Closing the viewer frees this capture's textures. The flags are set so the
-                // paused creature walks again with no eat or roar pending.
-                if (GUI.Button(CloseRect, string.Empty, CloseStyle))
+                // Closing the viewer frees this capture's textures, so it waits for the capture to
+                // end. The flags are set so the paused creature walks again with no eat or roar
+                // pending.
+                if (GUI.Button(CloseRect, string.Empty, CloseStyle) && photoState == 0)
                 {
                     this.transform.GetComponent<AudioSource>().clip = clickSound;
                     this.transform.GetComponent<AudioSource>().Play();
@@ -494,7 +495,8 @@ public class BasebuttonScript : MonoBehaviour
                     onclick = true;
                 }
 
-                if (GUI.Button(PhotoSaveRect, string.Empty, PhotoSaveStyle))
+                // Save and Share write photoByte, which the capture sets at its end.
+                if (GUI.Button(PhotoSaveRect, string.Empty, PhotoSaveStyle) && photoState == 0)
                 {
                     this.transform.GetComponent<AudioSource>().clip = clickSound;
                     this.transform.GetComponent<AudioSource>().Play();
@@ -508,7 +510,7 @@ public class BasebuttonScript : MonoBehaviour
                     photosave_Onclick = true;
                 }
 
-                if (GUI.Button(PhotoShareRect, string.Empty, PhotoShareStyle))
+                if (GUI.Button(PhotoShareRect, string.Empty, PhotoShareStyle) && photoState == 0)
                 {
                     this.transform.GetComponent<AudioSource>().clip = clickSound;
                     this.transform.GetComponent<AudioSource>().Play();
@@ -527,7 +529,9 @@ public class BasebuttonScript : MonoBehaviour
                     // saveCnt is reset once the flag drops.
                     if (saveCnt <= 3f)
                     {
-                        saveCnt += Time.deltaTime;
+                        // OnGUI runs for several events a frame; the time counts once, at repaint.
+                        if (Event.current.type == EventType.Repaint)
+                            saveCnt += Time.deltaTime;
                         GUI.Label(PhotoSavedRect, string.Empty, PhotoSavedStyle);
                     }
                     else

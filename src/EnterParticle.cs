@@ -45,8 +45,8 @@ public class EnterParticle : MonoBehaviour {
 				Target = Targets[n];
 			}
 		}
-		// Target is null until some match is found.
-		if(script_Help.GetTrackerState () && Target.transform.GetComponent<Animation>().IsPlaying("enter")){
+		// Target is null until some match is found; the effect stays hidden until then.
+		if(script_Help.GetTrackerState () && Target != null && Target.transform.GetComponent<Animation>().IsPlaying("enter")){
 			RenderControl(true);
 		}else{
 			RenderControl(false);
@@ -74,12 +74,11 @@ public class EnterParticle : MonoBehaviour {
 				if( particle != null && particle.isStopped == false){
 					particle.Stop ();
 					particle.Clear();
-					
-					// Sound stops only if at least one particle system was still running.
-					if(GetComponent<AudioSource>().isPlaying)
-						GetComponent<AudioSource>().Stop();
 				}
 			}
+			// The sound stops with the effect, even when every system had already finished.
+			if(GetComponent<AudioSource>().isPlaying)
+				GetComponent<AudioSource>().Stop();
 			isPlay = false;
 		}
 	}

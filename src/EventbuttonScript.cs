@@ -137,14 +137,14 @@ public class EventbuttonScript : MonoBehaviour {
 		}
 
 		if (play) {
-			// The play caption stays up for about 2 seconds of OnGUI time after play is selected.
+			// The play caption stays up for about 2 seconds after play is selected.
 			// It resets only when play is cleared, so choosing play again while it is still set
 			// does not show the caption again.
 			if (play_cnt <= 2) {
 				GUI.Label(text_playRect, string.Empty, text_playStyle);
-				// OnGUI can run several times per frame, so deltaTime may be added more than once
-				// per frame and the caption can vanish early.
-				play_cnt += Time.deltaTime;
+				// OnGUI can run several times per frame, so deltaTime is added at repaint only.
+				if (Event.current.type == EventType.Repaint)
+					play_cnt += Time.deltaTime;
 			}
 		} else {
 			play_cnt = 0;
@@ -172,7 +172,8 @@ public class EventbuttonScript : MonoBehaviour {
 
 			if (even) {
 				if (even_cnt <= 2) {
-					even_cnt += Time.deltaTime;
+					if (Event.current.type == EventType.Repaint)
+						even_cnt += Time.deltaTime;
 					GUI.Label(text_fossilRect, string.Empty, text_fossilStyle);
 				}
 			} else {

@@ -121,7 +121,7 @@ public class GlobalScript_1 : MonoBehaviour {
 			{
 			case (int) PlayIndexPart.PLAY_INDEX_WAIT:
 				// PlayStart gates one-time setup for the current state; CheckMenuState clears it
-				// when the state changes.
+				// when the state changes, and losing the marker clears it too.
 				if (!PlayStart) {
 					PlayStart = true;
 					initFlag = false;
@@ -212,6 +212,7 @@ public class GlobalScript_1 : MonoBehaviour {
 			// Losing the marker resets the state and stops animation and both audio sources.
 			PlayIndex = (int) PlayIndexPart.PLAY_INDEX_WAIT;
 			bFoundMarker = false;
+			PlayStart = false;
 			transform.GetComponent<Animation>().Stop();
 			transform.GetComponent<AudioSource>().Stop();
 			transform.parent.GetComponent<AudioSource>().Stop();

@@ -240,10 +240,11 @@ public class GlobalScript_10 : MonoBehaviour {
 			}
 
 		} else {
-			// Marker lost: stop everything and drop to idle. PlayStart is left as it was, so
-			// returning to index 0 may skip the entrance block.
+			// Marker lost: stop everything and drop to idle. PlayStart is cleared, so the
+			// entrance block runs again when the marker returns.
 			PlayIndex = 0;
 			bFoundMarker = false;
+			PlayStart = false;
 
 			transform.GetComponent<Animation>().Stop();
 			transform.GetComponent<AudioSource>().Stop();

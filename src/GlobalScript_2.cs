@@ -231,6 +231,7 @@ public class GlobalScript_2 : MonoBehaviour {
 			// idle.
 			PlayIndex = 0;
 			bFoundMarker = false;
+			PlayStart = false;
 			
 			transform.GetComponent<Animation>().Stop();
 			transform.GetComponent<AudioSource>().Stop();

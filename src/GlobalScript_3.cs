@@ -255,10 +255,10 @@ bool sound_onClick;
 		else
 		{
 			// Marker lost or another content is showing: return to wait and silence both sources.
-			// PlayStart is not cleared here, so wait does not restart its entrance until a menu
-			// change clears it.
+			// PlayStart is cleared here, so wait restarts its entrance when the marker returns.
 			PlayIndex 		= (int)PlayIndexPart.PLAY_INDEX_WAIT;
 			bFoundMarker	= false;
+			PlayStart	= false;
 
 			transform.GetComponent<Animation>().Stop();
 			transform.GetComponent<AudioSource>().Stop();

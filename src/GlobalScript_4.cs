@@ -241,9 +241,11 @@ bool sound_onClick;
 		
 		else
 		{
-			// Marker lost: back to wait and silence both sources. PlayStart is kept.
+			// Marker lost: back to wait and silence both sources. PlayStart is cleared, so the
+			// entrance plays again when the marker returns.
 			PlayIndex 		= (int)PlayIndexPart.PLAY_INDEX_WAIT;
 			bFoundMarker	= false;
+			PlayStart	= false;
 
 			transform.GetComponent<Animation>().Stop();
 			transform.GetComponent<AudioSource>().Stop();

@@ -253,11 +253,12 @@ public class GlobalScript_6 : MonoBehaviour
 		}
 		else
 		{
-			// Marker lost or a different content found: stop everything and re-arm the pose reset
-			// and background sound.
+			// Marker lost or a different content found: stop everything and re-arm the pose reset,
+			// the entrance and background sound.
 			PlayIndex = 0;
 			
 			bFoundMarker = false;
+			PlayStart = false;
 			
 			transform.GetComponent<Animation>().Stop ();
 			transform.GetComponent<AudioSource>().Stop ();

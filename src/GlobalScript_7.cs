@@ -246,7 +246,8 @@ public class GlobalScript_7 : MonoBehaviour {
 			// 해당 컨텐츠가 아니라면 멈춘다
 			PlayIndex = 0;
 			bFoundMarker = false;
-			// Losing the marker resets PlayIndex, but PlayStart keeps its value.
+			// Losing the marker resets PlayIndex and PlayStart, so the entrance plays again on return.
+			PlayStart = false;
 			transform.GetComponent<Animation>().Stop();     // 모든 모션을 중단
 			transform.GetComponent<AudioSource>().Stop();   // 꺼진 상태면 사운드 중지
 			transform.parent.GetComponent<AudioSource> ().Stop ();

@@ -234,6 +234,7 @@ public class GlobalScript_8 : MonoBehaviour {
 			// 해당 컨텐츠가 아니라면 멈춘다
 			PlayIndex = 0;
 			bFoundMarker = false;
+			PlayStart = false;
 			transform.GetComponent<Animation>().Stop();     // 모든 모션을 중단
 			transform.GetComponent<AudioSource>().Stop();   // 꺼진 상태면 사운드 중지
 			transform.parent.GetComponent<AudioSource> ().Stop ();

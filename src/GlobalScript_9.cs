@@ -199,10 +199,10 @@ public class GlobalScript_9 : MonoBehaviour
 				break;
 			}
 		} else {
-			// PlayStart is left as is, so on return the entrance comes from the bStart check and
-			// not from the WAIT case.
+			// PlayStart is cleared, so on return the WAIT case plays the entrance again.
 			PlayIndex = (int)PlayIndexPart.PLAY_INDEX_WAIT;
 			bFoundMarker = false;
+			PlayStart = false;
 			transform.GetComponent<Animation> ().Stop ();
 			transform.GetComponent<AudioSource> ().Stop ();
 			transform.parent.GetComponent<AudioSource> ().Stop ();

@@ -159,8 +159,11 @@ public class JoyStickScript : MonoBehaviour {
 		GameObject guiBase = GameObject.FindGameObjectWithTag("GUI_base");
 		BasebuttonScript baseScript = guiBase.GetComponent<BasebuttonScript>();
 		
-		// Input is ignored entirely while the help screen or the photo view is open.
+		// Input is ignored entirely while the help screen or the photo view is open, and a drag
+		// in progress ends, since its release is not seen.
 		if (helpScript.help_onclick || baseScript.photo_Show) {
+			touchIn = false;
+			MoveLength = 0.0f;
 		} else {
 		if (GetTrackerState ()) {
 			GUI.Label (JoyBgRect, string.Empty, JoyBgStyle);

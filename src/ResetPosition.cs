@@ -31,6 +31,9 @@ public class ResetPosition : MonoBehaviour {
 		// that point.
 		MainPosition = this.transform.position;
 		MainRotation = this.transform.rotation;
+		// The screen pose is known before any marker is seen, for a start with no marker.
+		ScreenPosition = mTargetObj.transform.position;
+		ScreenRotation = mTargetObj.transform.rotation;
 	}
 
 	// Update is called once per frame

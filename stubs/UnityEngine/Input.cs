@@ -1,4 +1,4 @@
-// Stand-in for Unity's input, IMGUI and screen classes (Input, Touch, GUI, GUIStyle, Screen, Time):
+// Stand-in for Unity's input, IMGUI and screen classes (Input, Touch, GUI, Event, GUIStyle, Screen, Time):
 // the Unity engine cannot be had here. The host (Player) sets the input for the next frame.
 namespace UnityEngine
 {
@@ -104,6 +104,13 @@ namespace UnityEngine
 		}
 	}
 
+	/// <summary>The GUI event that OnGUI handles: the stand-in's one OnGUI pass a frame is its repaint.</summary>
+	public class Event
+	{
+		public static Event current { get; } = new Event();
+		public EventType type { get { return EventType.Repaint; } }
+	}
+
 	public static class Screen
 	{
 		static int w = 1920, h = 1080;
@@ -124,6 +131,7 @@ namespace UnityEngine
 	}
 
 	public enum KeyCode { Escape }
+	public enum EventType { Repaint }
 	public enum TouchPhase { Began, Moved, Ended }
 	public enum TextAnchor { MiddleCenter }
 	public enum ScreenOrientation { Portrait, LandscapeLeft, Landscape = LandscapeLeft }

@@ -33,8 +33,12 @@ public class DinoTests : GameTest
 	[Fact]
 	public void ScanGuideUntilACardIsFoundThenContentFollowsTheCardOrTheScreen()
 	{
-		Run("scene globalsmart", "frames 5", "pause", "resume");
+		Run("scene globalsmart", "frames 21", "pause", "resume");
 		InOrder("focus FOCUS_MODE_NORMAL", "focus FOCUS_MODE_CONTINUOUSAUTO");
+		// With no card yet, content and light wait at their screen poses.
+		Assert.Equal(Player.Find("ScreenMode").transform.position.ToString(), Pos("Content"));
+		Assert.Equal(Player.Find("ScreenMode_Light").transform.position.ToString(), Pos("Light"));
+		Assert.Equal(Rot("ScreenMode_Light"), Rot("Light"));
 		Assert.True(Script<Animation>("Scan").IsPlaying("ani01"));
 		Assert.True(Visible("ScanGuide"));
 
@@ -208,6 +212,7 @@ public class DinoTests : GameTest
 		Run("scene globalsmart", "frames 1");
 		Assert.False(Visible("EnterGlow"));
 		Run("marker 6 found", "frames 3");
+		Assert.DoesNotContain(Player.TraceLines, l => l.StartsWith("exception"));
 		Assert.True(Visible("EnterGlow"));
 		Assert.True(Traced("particles EnterSparks play"));
 		Assert.True(Traced("audio EnterParticle plays 0_enter"));
@@ -241,6 +246,11 @@ public class DinoTests : GameTest
 		Assert.False(check.IsShowing());
 		Assert.False(Visible("Dino1"));
 		Assert.True(Visible("ScanGuide"));
+
+		// Found again, the creature enters anew.
+		Player.TraceLines.Clear();
+		Run("marker 1 found", "frames 2");
+		InOrder("audio Dino1 plays 0_enter", "animation Dino1 plays enter");
 	}
 
 	[Fact]
