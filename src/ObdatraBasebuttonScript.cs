@@ -403,12 +403,12 @@ public class ObdatraBasebuttonScript : MonoBehaviour
 			{
 				GUI.Label(PhotoBackRect, "", PhotoBackStyle);					//captureBack
 				GUI.Label(PhotoBoxRect, "", PhotoBoxStyle);						//captureImg
-				if(GUI.Button(CloseRect, "", CloseStyle))
+				// Close, Save and Share wait for CapturePhoto to finish (photoState back at 0).
+				if(GUI.Button(CloseRect, "", CloseStyle) && photoState == 0)
 				{
 					transform.GetComponent<AudioSource>().clip = clickSound;
 					transform.GetComponent<AudioSource>().Play();
-					// Frees the captured textures. Closing before CapturePhoto has finished leaves
-					// them null, or lets the coroutine create new ones afterwards.
+					// Frees the captured textures.
 					Destroy(renderTex);					
 					Destroy(photoTex);					
 					
@@ -424,13 +424,13 @@ public class ObdatraBasebuttonScript : MonoBehaviour
 					onclick = true;
 				}
 				
-				if(GUI.Button(PhotoSaveRect, "", PhotoSaveStyle))
+				if(GUI.Button(PhotoSaveRect, "", PhotoSaveStyle) && photoState == 0)
 				{
 					transform.GetComponent<AudioSource>().clip = clickSound;
 					transform.GetComponent<AudioSource>().Play();
 					
 					// Saving writes the file again under the same timestamp name, so pressing it
-					// twice overwrites. photoByte stays null until the capture coroutine finishes.
+					// twice overwrites.
 					File.WriteAllBytes (PHOTO_PATH+photoName+".png", photoByte);
 					StartCoroutine(MediaScanner());
 					
@@ -438,7 +438,7 @@ public class ObdatraBasebuttonScript : MonoBehaviour
 			
 				}
 				
-				if(GUI.Button(PhotoShareRect, "", PhotoShareStyle))
+				if(GUI.Button(PhotoShareRect, "", PhotoShareStyle) && photoState == 0)
 				{
 					transform.GetComponent<AudioSource>().clip = clickSound;
 					transform.GetComponent<AudioSource>().Play();
@@ -451,11 +451,11 @@ public class ObdatraBasebuttonScript : MonoBehaviour
 				if(photosave_Onclick)
 				{
 					// Shows the "saved" label for about 3 seconds. OnGUI runs several times per
-					// frame, so deltaTime is added more than once per frame and the label goes
-					// away sooner.
+					// frame, so deltaTime is added at repaint only.
 					if(saveCnt <=  3.0f)
 					{
-						saveCnt += Time.deltaTime;
+						if(Event.current.type == EventType.Repaint)
+							saveCnt += Time.deltaTime;
 						GUI.Label(PhotoSavedRect, "", PhotoSavedStyle);
 					}
 					else

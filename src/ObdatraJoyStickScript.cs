@@ -218,6 +218,11 @@ public class ObdatraJoyStickScript : MonoBehaviour
 								JoyMainRect.x = JoyCenter.x - JoyMainHalf.x;
 								JoyMainRect.y = JoyCenter.y - JoyMainHalf.y;
 						}
+				} else {
+						// Help or the photo view ends a drag in progress, since its release is
+						// not seen.
+						touchIn = false;
+						MoveLength = 0.0f;
 				}
 		}
 	

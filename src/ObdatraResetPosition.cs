@@ -42,11 +42,13 @@ public class ObdatraResetPosition : MonoBehaviour {
 		// tracked.
 		MainPosition = transform.position;
 		MainRotation = transform.rotation;
+		ScreenPosition = mTargetObj.transform.position;
+		ScreenRotation = mTargetObj.transform.rotation;
 	}
 	
 	void Update () {
-		// initValue starts false, so if no marker is seen at start the object jumps straight to
-		// the screen pose, and diffPosition stays zero.
+		// initValue starts false, so if no marker is seen at start diffPosition stays zero and
+		// the object jumps to the screen pose read in Start after SPEED frames.
 		if (checkMarkerScript.markerfindFlag == false) {
 			if(initValue) {
 				ScreenPosition = mTargetObj.transform.position;

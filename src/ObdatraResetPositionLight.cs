@@ -39,12 +39,14 @@ public class ObdatraResetPositionLight : MonoBehaviour
 				// where it returns to.
 				MainPosition = transform.position;
 				MainRotation = transform.rotation;
+				ScreenPosition = mTargetObj.transform.position;
+				ScreenRotation = mTargetObj.transform.rotation;
 		}
 	
 		void Update ()
 		{
 				// Before the marker is first found initValue is false, so no offset is taken and
-				// the object snaps to the light's screen pose.
+				// the object snaps to the light's screen pose read in Start after SPEED frames.
 				if (checkMarkerScript.markerfindFlag == false) {
 						if (initValue) {
 								ScreenPosition = mTargetObj.transform.position;

@@ -92,13 +92,12 @@ public class PTC_Rapunzel : MonoBehaviour
                 {
                     particleSystem.Stop();//パーティクル停止
                     particleSystem.Clear();//パーティクル削除
-                    // Sound is stopped only when a system was still running. If every system had
-                    // already stopped, the sound keeps playing.
-                    if (GetComponent<AudioSource>().isPlaying)//オーディオソースが流れていたら
-                    {
-                        GetComponent<AudioSource>().Stop();//オーディオソース停止
-                    }
                 }
+            }
+            // The sound stops with the effect, even when every system had already finished.
+            if (GetComponent<AudioSource>().isPlaying)//オーディオソースが流れていたら
+            {
+                GetComponent<AudioSource>().Stop();//オーディオソース停止
             }
             isPlay = false;
 

@@ -51,7 +51,7 @@ public class PTC_RapunzelTouch : MonoBehaviour
         for (int i = 0; i < Targets.Length; i++)
         {
             // When several targets match, the last one wins. When none match, Target keeps its
-            // previous value, which is null until a first match.
+            // previous value, which is null until a first match, and the effect stays hidden.
             script_ContentId = Targets[i].GetComponentInChildren<ContentIDScript>();
             if (script_Help.ContentID == script_ContentId.ContentID)
             {
@@ -59,7 +59,7 @@ public class PTC_RapunzelTouch : MonoBehaviour
             }
         }
 
-        if (script_Marker.IsShowing() && Target.transform.GetComponent<Animation>().IsPlaying("touch"))    //マーカーが表示されていて
+        if (script_Marker.IsShowing() && Target != null && Target.transform.GetComponent<Animation>().IsPlaying("touch"))    //マーカーが表示されていて
         {
             // When the marker shows and "touch" plays but scriptNum is not 3, neither branch runs,
             // so the current shown or hidden state is kept.
@@ -109,12 +109,12 @@ public class PTC_RapunzelTouch : MonoBehaviour
                 {
                     particleSystem.Stop();//パーティクル停止
                     particleSystem.Clear();//パーティクル削除
-                    // Sound is stopped only when a system was still running.
-                    if (GetComponent<AudioSource>().isPlaying)//オーディオソースが流れていたら
-                    {
-                        GetComponent<AudioSource>().Stop();//オーディオソース停止
-                    }
                 }
+            }
+            // The sound stops with the effect, even when every system had already finished.
+            if (GetComponent<AudioSource>().isPlaying)//オーディオソースが流れていたら
+            {
+                GetComponent<AudioSource>().Stop();//オーディオソース停止
             }
             isPlay = false;
 

@@ -48,7 +48,7 @@ public class PTC_bellTouch : MonoBehaviour
         for (int i = 0; i < Targets.Length; i++)
         {
             // When several targets match, the last match wins. When none match, the previous
-            // Target is kept, which is null before any match.
+            // Target is kept, which is null before any match, and the effect stays hidden.
             script_ContentId = Targets[i].GetComponentInChildren<ContentIDScript>();
             if (script_Help.ContentID == script_ContentId.ContentID)
             {
@@ -56,7 +56,7 @@ public class PTC_bellTouch : MonoBehaviour
             }
         }
 
-        if (script_Marker.IsShowing() && Target.transform.GetComponent<Animation>().IsPlaying("touch"))    //マーカーが表示されていて
+        if (script_Marker.IsShowing() && Target != null && Target.transform.GetComponent<Animation>().IsPlaying("touch"))    //マーカーが表示されていて
         {
             // For any other scriptNum while shown and touching, neither branch runs, and the
             // current state is kept.
@@ -106,12 +106,12 @@ public class PTC_bellTouch : MonoBehaviour
                 {
                     particleSystem.Stop();//パーティクル停止
                     particleSystem.Clear();//パーティクル削除
-                    // Sound is stopped only when a system was still running.
-                    if (GetComponent<AudioSource>().isPlaying)//オーディオソースが流れていたら
-                    {
-                        GetComponent<AudioSource>().Stop();//オーディオソース停止
-                    }
                 }
+            }
+            // The sound stops with the effect, even when every system had already finished.
+            if (GetComponent<AudioSource>().isPlaying)//オーディオソースが流れていたら
+            {
+                GetComponent<AudioSource>().Stop();//オーディオソース停止
             }
             isPlay = false;
 

@@ -37,6 +37,12 @@ public class PrincessTests : GameTest
 	[Fact]
 	public void LostCardKeepsThePageAndGlidesContentAndLightToScreenMode()
 	{
+		// With no card yet, content and light wait at their screen poses.
+		Run("scene MainPrincess", "frames 21");
+		Assert.Equal(Position("ScreenMode"), Position("Content"));
+		Assert.Equal(Position("ScreenMode_Light"), Position("Light"));
+		Assert.Equal(Find("ScreenMode_Light").transform.rotation.eulerAngles.ToString(), Find("Light").transform.rotation.eulerAngles.ToString());
+
 		Found(2);
 		Run("marker 2 lost", "frames 10");
 		Assert.Equal("(0, -0.25, 1)", Position("Content"));
@@ -63,6 +69,7 @@ public class PrincessTests : GameTest
 	public void FirstSightPlaysEnterWithItsParticlesThenLoopsWait()
 	{
 		Run("scene MainPrincess", "frames 1", "marker 2 found", "frames 30");
+		Assert.DoesNotContain(Player.TraceLines, l => l.StartsWith("exception"));
 		Assert.True(Traced("animation Character_2 plays enter"));
 		Assert.True(Traced("audio Character_2 plays 0_enter"));
 		Assert.True(Traced("particles PTC_bell_fx play"));
