@@ -180,8 +180,9 @@ public class Menu_ButtonBelletro : MonoBehaviour
 	GameObject GetClickObject()
 	{
 		// The ray comes from the last touch in the list, so with several fingers only that one is
-		// tested.
-		if(Input.touchCount > 0) {
+		// tested; with no touch, a mouse release casts it from the pointer.
+		if(Input.touchCount > 0 || Input.GetMouseButtonUp(0)) {
+			ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 			for (int i = 0; i < Input.touchCount; i++) {
 				ray = Camera.main.ScreenPointToRay(Input.GetTouch (i).position);
 			}

@@ -166,10 +166,11 @@ public class Menu_ButtonDino : MonoBehaviour {
 		}
 		
 		// The scene change also fires on mouse release, so it can be tested without touch; on a
-		// device the touch-began case triggers it.
+		// device the touch-began case triggers it. Like the touches above, it waits while help
+		// is open.
 		if(Input.GetMouseButtonUp(0) || (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began))
 		{
-			if(GetClickObject() != null)
+			if(GetClickObject() != null && helpOnclick == false)
 			{
 				if(GetClickObject().tag == "Start")
 				{
@@ -192,9 +193,11 @@ public class Menu_ButtonDino : MonoBehaviour {
 
 	private GameObject GetClickObject()
 	{
-		if (Input.touchCount > 0)
+		if (Input.touchCount > 0 || Input.GetMouseButtonUp(0))
 		{
-			// Only the last touch's ray is kept, so the raycast uses the highest-index touch.
+			// Only the last touch's ray is kept, so the raycast uses the highest-index touch; with
+			// no touch, a mouse release casts it from the pointer.
+			ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 			for (int i = 0; i < Input.touchCount; i++)
 			{
 				ray = Camera.main.ScreenPointToRay(Input.GetTouch(i).position);

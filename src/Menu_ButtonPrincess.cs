@@ -183,7 +183,9 @@ public class Menu_ButtonPrincess : MonoBehaviour
 	}
 	GameObject GetClickObject()
 	{
-		if(Input.touchCount > 0) {
+		// With no touch, a mouse release casts the ray from the pointer.
+		if(Input.touchCount > 0 || Input.GetMouseButtonUp(0)) {
+			ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 			for (int i = 0; i < Input.touchCount; i++) {
 				// Only the last touch's ray survives the loop and is raycast.
 				ray = Camera.main.ScreenPointToRay(Input.GetTouch (i).position);

@@ -29,12 +29,12 @@ public class button2 : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
-		float barX =(Screen.width - Screen.width *0.5f)/2+Screen.height *0.015f;
+		float barX =(Screen.width - Screen.width *0.55f)/2+Screen.height *0.015f;
 		// Screen.height / 3 is integer division before the multiply, so heights not divisible by 3
 		// round down.
 		float barY =Screen.height /3*2+Screen.height *0.015f;
 		
-		float barbgX = (Screen.width - Screen.width *0.5f)/2;
+		float barbgX = (Screen.width - Screen.width *0.55f)/2;
 		float barbgY = Screen.height /3*2;
 		float bw = Screen.width*0.45f;
 		float bh = Screen.height*0.035f;

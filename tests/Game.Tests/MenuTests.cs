@@ -36,6 +36,18 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
+	public void MouseClickOnStartLoadsTheLoadingScene()
+	{
+		string[,] rows = { { "MenuDino", "Loading" }, { "MenuPrincess", "LoadingPrincess" }, { "MenuBelletro", "LoadingBelletro" } };
+		for (int i = 0; i < rows.GetLength(0); i++)
+		{
+			Open(rows[i, 0]);
+			Run("click 1300 680", "frames 6");
+			Assert.Equal(rows[i, 1], Player.SceneName);
+		}
+	}
+
+	[Fact]
 	public void DinoHelpOpensTheOverlayAndCloseShutsIt()
 	{
 		Open("MenuDino");
@@ -162,10 +174,9 @@ public class MenuTests : GameTest
 		Run(TapHelp, TapStart);
 		Assert.Empty(Player.TraceLines);
 		Assert.True(Drawn("helpBox_home"));
-		// Dino keeps its Start object on screen, and the scene check after the switch is not
-		// gated by the overlay: the tap on Start still leads to Loading, without click or clip.
-		Run("frames 6");
-		Assert.Equal("Loading", Player.SceneName);
+		// Dino keeps its Start object on screen behind the overlay: a tap or click on it waits too.
+		Run("click 1300 680", "frames 10");
+		Assert.Equal("MenuDino", Player.SceneName);
 
 		Open("MenuPrincess");
 		Run(TapHelp, "frames 10");
