@@ -7,8 +7,10 @@ using Xunit;
 public class MenuTests : GameTest
 {
 	// The menus' 3D buttons, in GUI coordinates (see Scenes.Menus.cs), and a point off them.
-	const string TapStart = "tap 1300 680", TapHelp = "tap 600 680", TapNothing = "tap 100 540";
+	const string TapStart = "tap 1300 680", TapHelp = "tap 600 680", TapNothing = "tap 100 540", ClickStart = "click 1300 680";
 	static readonly string[] Menus = { "MenuDino", "MenuPrincess", "MenuBelletro" };
+	/// <summary>Each menu and the loading scene its Start leads to.</summary>
+	static readonly string[,] LoadingScenes = { { "MenuDino", "Loading" }, { "MenuPrincess", "LoadingPrincess" }, { "MenuBelletro", "LoadingBelletro" } };
 
 	static void Open(string scene)
 	{
@@ -21,7 +23,7 @@ public class MenuTests : GameTest
 	[Fact]
 	public void StartTapPlaysClickAndClipThenLoadsTheLoadingScene()
 	{
-		string[,] rows = { { "MenuDino", "Loading" }, { "MenuPrincess", "LoadingPrincess" }, { "MenuBelletro", "LoadingBelletro" } };
+		string[,] rows = LoadingScenes;
 		for (int i = 0; i < rows.GetLength(0); i++)
 		{
 			string menu = rows[i, 0];
@@ -38,12 +40,11 @@ public class MenuTests : GameTest
 	[Fact]
 	public void MouseClickOnStartLoadsTheLoadingScene()
 	{
-		string[,] rows = { { "MenuDino", "Loading" }, { "MenuPrincess", "LoadingPrincess" }, { "MenuBelletro", "LoadingBelletro" } };
-		for (int i = 0; i < rows.GetLength(0); i++)
+		for (int i = 0; i < LoadingScenes.GetLength(0); i++)
 		{
-			Open(rows[i, 0]);
-			Run("click 1300 680", "frames 6");
-			Assert.Equal(rows[i, 1], Player.SceneName);
+			Open(LoadingScenes[i, 0]);
+			Run(ClickStart, "frames 6");
+			Assert.Equal(LoadingScenes[i, 1], Player.SceneName);
 		}
 	}
 
@@ -175,7 +176,7 @@ public class MenuTests : GameTest
 		Assert.Empty(Player.TraceLines);
 		Assert.True(Drawn("helpBox_home"));
 		// Dino keeps its Start object on screen behind the overlay: a tap or click on it waits too.
-		Run("click 1300 680", "frames 10");
+		Run(ClickStart, "frames 10");
 		Assert.Equal("MenuDino", Player.SceneName);
 
 		Open("MenuPrincess");
