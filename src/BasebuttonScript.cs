@@ -40,7 +40,7 @@ public class BasebuttonScript : MonoBehaviour
     /// </summary>
     float FRAME_RATE = 10f;
 
-    GameObject SacnObj;
+    GameObject ScanObj;
 
     Texture2D MenuA, MenuD, Menubar, EatA, EatD, RoarA, RoarD, EventA, EventD;
     Rect MenuRect, MenubarRect, EatRect, RoarRect, EventRect;
@@ -115,8 +115,8 @@ public class BasebuttonScript : MonoBehaviour
         GetButtonTextureFromResource();
         MakeBtnStyle();
 
-        SacnObj = GameObject.FindGameObjectWithTag("Scan");
-        SacnObj.transform.GetComponent<Animation>()["ani01"].wrapMode = WrapMode.Loop;
+        ScanObj = GameObject.FindGameObjectWithTag("Scan");
+        ScanObj.transform.GetComponent<Animation>()["ani01"].wrapMode = WrapMode.Loop;
 
         //call Preview
         PHOTO_PATH = "/mnt/sdcard/DCIM/ARCard/";
@@ -325,7 +325,7 @@ public class BasebuttonScript : MonoBehaviour
             float padding = 10f;    // 버튼 사이의 간격
             float barWidth = Screen.width / 3f;
 
-            float ratio_Sree = (float) MenuA.width / MenuA.height;
+            float menuRatio = (float) MenuA.width / MenuA.height;
             float buttonWidth;
 
             // Cards 1 to 10 get a four-slot bar, because Eat and Roar are drawn only for them.
@@ -350,7 +350,7 @@ public class BasebuttonScript : MonoBehaviour
 
             // The round toggle keeps the MenuA aspect ratio at the bar's height and rides just
             // left of the bar's leading edge.
-            buttonWidth = MenubarRect.height * ratio_Sree;
+            buttonWidth = MenubarRect.height * menuRatio;
             _x = Screen.width - buttonWidth - MenubarRect.width * cnt / FRAME_RATE;
 
             MenuRect = new Rect(_x, _y, buttonWidth, _buttonHeight);
@@ -389,7 +389,7 @@ public class BasebuttonScript : MonoBehaviour
 
             float padding = 10f;    // 버튼 사이의 간격
 
-            float ratio_Sree = (float) MenuA.width / MenuA.height;
+            float menuRatio = (float) MenuA.width / MenuA.height;
 
             float buttonWidth = Screen.width * 0.09f * 4f + padding * 5f;
             float _buttonHeight = Screen.width * 0.09f;
@@ -667,18 +667,18 @@ public class BasebuttonScript : MonoBehaviour
 
             // Once a card is tracked, the scanning animation is stopped and its renderers hidden,
             // so it does not draw over the content.
-            if (SacnObj.transform.GetComponent<Animation>().IsPlaying("ani01") == true)
+            if (ScanObj.transform.GetComponent<Animation>().IsPlaying("ani01") == true)
             {
-                SacnObj.transform.GetComponent<Animation>().Stop();
+                ScanObj.transform.GetComponent<Animation>().Stop();
 
                 SetRenderControl(false);
             }
         }
         else
         {
-            if (SacnObj.transform.GetComponent<Animation>().IsPlaying("ani01") == false)
+            if (ScanObj.transform.GetComponent<Animation>().IsPlaying("ani01") == false)
             {
-                SacnObj.transform.GetComponent<Animation>().Play("ani01");
+                ScanObj.transform.GetComponent<Animation>().Play("ani01");
                 SetRenderControl(true);
             }
 
@@ -798,7 +798,7 @@ public class BasebuttonScript : MonoBehaviour
 
     private void SetRenderControl (bool flag)
     {
-        Renderer[] mr = SacnObj.transform.GetComponentsInChildren<Renderer>();
+        Renderer[] mr = ScanObj.transform.GetComponentsInChildren<Renderer>();
         foreach (Renderer r in mr)
         {
             r.enabled = flag;

@@ -10,7 +10,7 @@ public class DownloadObb : MonoBehaviour {
 	// UI Content
 	public Texture2D introImage;
 	Rect introImageRect;
-	GUIStyle introImegeStyle;
+	GUIStyle introImageStyle;
 	
 	string expPath;
 	bool alreadyLogged = false;
@@ -20,12 +20,12 @@ public class DownloadObb : MonoBehaviour {
 	bool isExistObbfile = false;
 	bool datfileStart = false;
 	bool loadLevelStart = false;
-	bool OBBDowndloadStart = false;
+	bool OBBDownloadStart = false;
 	
 	string nextScene = "MainSelect";
 	bool isPlayIntro = true;
 	
-	//Externel Obb Popup
+	//External Obb Popup
 	public Texture2D popupTexture;
 	public Texture2D yesNTexture;
 	public Texture2D yesFTexture;
@@ -44,9 +44,9 @@ public class DownloadObb : MonoBehaviour {
 	Rect bgRect;
 	
 	void Start () {
-		introImegeStyle = new GUIStyle();
-		introImegeStyle.alignment = TextAnchor.MiddleCenter;
-		introImegeStyle.normal.background = introImage;
+		introImageStyle = new GUIStyle();
+		introImageStyle.alignment = TextAnchor.MiddleCenter;
+		introImageStyle.normal.background = introImage;
 	
 		introImageRect = new Rect(0,0,Screen.width,Screen.height);
 
@@ -102,7 +102,7 @@ public class DownloadObb : MonoBehaviour {
 	}
 
 	void OnGUI () {
-		GUI.Label (introImageRect, string.Empty, introImegeStyle);
+		GUI.Label (introImageRect, string.Empty, introImageStyle);
 	
 		// Nothing below runs until the copy coroutine has finished, so the expansion-file check
 		// never races the copy.
@@ -139,7 +139,7 @@ public class DownloadObb : MonoBehaviour {
 				}
 	
 				// Raises the download popup only while no download is already being polled.
-				if (mainPath == null && OBBDowndloadStart == false) 
+				if (mainPath == null && OBBDownloadStart == false) 
 				{
 					isExistObbfile = true;
 				}		
@@ -176,7 +176,7 @@ public class DownloadObb : MonoBehaviour {
 					// twice.
 					isExistObbfile = false;
 					GooglePlayDownloader.FetchOBB();
-					StartCoroutine (OBBDowndloadCheck ());
+					StartCoroutine (OBBDownloadCheck ());
 				}
 			}
 	
@@ -184,7 +184,7 @@ public class DownloadObb : MonoBehaviour {
 		
 		// After a download, datfileCopy is reset to false, so the files are copied again once, and
 		// that copy sets datfileCopy back to true.
-		if(datfileStart == true && datfileCopy == false && OBBDowndloadStart == true) {
+		if(datfileStart == true && datfileCopy == false && OBBDownloadStart == true) {
 			StartCoroutine(ExtractObbDatasets());
 		}
 	}
@@ -233,9 +233,9 @@ public class DownloadObb : MonoBehaviour {
 	/// Waits, polling every 0.5 s, for the fetched main expansion file, then arms the re-copy and
 	/// level load in OnGUI.
 	/// </summary>
-	protected IEnumerator OBBDowndloadCheck() {
+	protected IEnumerator OBBDownloadCheck() {
 	
-		OBBDowndloadStart = true;
+		OBBDownloadStart = true;
 		string mainPath;
 		do {
 			yield return new WaitForSeconds(0.5f);

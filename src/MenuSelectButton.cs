@@ -103,9 +103,9 @@ public class MenuSelectButton : MonoBehaviour {
 		Application.LoadLevel (scene);
 	}
 
-	private IEnumerator MoveToGoogleStore(string adress) {
+	private IEnumerator MoveToGoogleStore(string address) {
 		yield return new WaitForSeconds (0.2f);
-		Application.OpenURL (adress);
+		Application.OpenURL (address);
 	}
 
 	/// <summary>

@@ -26,7 +26,7 @@ public class ObdatraBasebuttonScript : MonoBehaviour
 	int preNum = 0;
 	public float cnt = 0;
 
-	GameObject SacnObj;
+	GameObject ScanObj;
 
 	//BtnStyle
 	Texture2D MenuA, MenuD, Menubar, RoarA, RoarD;
@@ -88,9 +88,9 @@ public class ObdatraBasebuttonScript : MonoBehaviour
 		GetButtonTextureFromResource();
 		MakeBtnStyle();
 		
-		//SacnObj
-		SacnObj = GameObject.FindGameObjectWithTag("Scan");
-		SacnObj.transform.GetComponent<Animation>()["ani01"].wrapMode = WrapMode.Loop;
+		//ScanObj
+		ScanObj = GameObject.FindGameObjectWithTag("Scan");
+		ScanObj.transform.GetComponent<Animation>()["ani01"].wrapMode = WrapMode.Loop;
 		
 		//photoResource
 		PHOTO_PATH = "/mnt/sdcard/DCIM/ARCard/";
@@ -101,10 +101,10 @@ public class ObdatraBasebuttonScript : MonoBehaviour
 		//check_HelpObj
 		obj_Help = GameObject.FindGameObjectWithTag("GUI_event");
 		
-		//check_HelpObj_componet
+		//check_HelpObj_component
 		script_Help = obj_Help.GetComponent<ObdatraHelp_ExitScript>();
 		
-		//marker_Scirpt_get
+		//marker_Script_get
 		PrincheckMarkerScript = GameObject.FindGameObjectWithTag("TrackerCheck").GetComponent<ObdatraCheckMarkerScript>();
 
 		cameras = Camera.allCameras;
@@ -569,17 +569,17 @@ public class ObdatraBasebuttonScript : MonoBehaviour
 			
 			// Stopping the scan loop also hides its renderers. The else branch restarts both and
 			// sets the menu to open for the next detection.
-			if(SacnObj.transform.GetComponent<Animation>().IsPlaying( "ani01") )
+			if(ScanObj.transform.GetComponent<Animation>().IsPlaying( "ani01") )
 			{
-				SacnObj.transform.GetComponent<Animation>().Stop();
+				ScanObj.transform.GetComponent<Animation>().Stop();
 				SetRenderControl(false);
 			}
 		}
 		else
 		{
-			if(!SacnObj.transform.GetComponent<Animation>().IsPlaying( "ani01") )
+			if(!ScanObj.transform.GetComponent<Animation>().IsPlaying( "ani01") )
 			{
-				SacnObj.transform.GetComponent<Animation>().Play( "ani01");
+				ScanObj.transform.GetComponent<Animation>().Play( "ani01");
 				SetRenderControl(true);
 			}
 			menu_open = true;
@@ -690,7 +690,7 @@ public class ObdatraBasebuttonScript : MonoBehaviour
 
 	void SetRenderControl(bool flag)
 	{
-		Renderer[] rc = SacnObj.transform.GetComponentsInChildren<Renderer>();
+		Renderer[] rc = ScanObj.transform.GetComponentsInChildren<Renderer>();
 		foreach(var r in rc)
 			r.enabled= flag;
 	}

@@ -14,7 +14,7 @@ public class ObdatraSound_Button : MonoBehaviour
 
 	string audio_path = "Sound/PrincessMusic";
 
-	bool Naration_Flag = true;
+	bool Narration_Flag = true;
 	bool Target_Flag = true;
     // Use this for initialization
     private void Start()
@@ -53,7 +53,7 @@ public class ObdatraSound_Button : MonoBehaviour
 			Target_Flag = false;
 			PlayCount = false;
 
-			Naration_Flag = true;
+			Narration_Flag = true;
 		}
 	}
 
@@ -66,7 +66,7 @@ public class ObdatraSound_Button : MonoBehaviour
 		// 사운드버튼 클릭했을 때
 		if(script.Sound_onclick == true) {
 			// 아직 플레이되고 있지 않으면
-			if(!this.transform.GetComponent<AudioSource> ().isPlaying && Naration_Flag) {
+			if(!this.transform.GetComponent<AudioSource> ().isPlaying && Narration_Flag) {
 				this.transform.GetComponent<AudioSource>().loop = false;
 				// ContentID is 1-based here: target 1 plays the first loaded clip, so a ContentID
 				// of 0 indexes -1 and throws.
@@ -77,11 +77,11 @@ public class ObdatraSound_Button : MonoBehaviour
 
 				// Clearing this flag stops the clip from restarting every frame once it finishes;
 				// it is set again only when the target is lost or the button is released.
-				Naration_Flag = false;
+				Narration_Flag = false;
 				PlayCount = true;
 			}
 			// 오디오가 종료되고, 조건을 만족 시 
-			else if(script.Sound_onclick == true && !Naration_Flag && !this.transform.GetComponent<AudioSource>().isPlaying && PlayCount == true) 
+			else if(script.Sound_onclick == true && !Narration_Flag && !this.transform.GetComponent<AudioSource>().isPlaying && PlayCount == true) 
             {		
                 // The button flag is reset only after a clip this script started has ended, so a
                 // single press plays the narration exactly once.
@@ -91,7 +91,7 @@ public class ObdatraSound_Button : MonoBehaviour
 		// 사운드버튼 X -> 오디오 정지
 		else {
 			this.transform.GetComponent<AudioSource> ().Stop ();
-			Naration_Flag = true;
+			Narration_Flag = true;
 		}
 	}
 }

@@ -7,7 +7,7 @@ public class Sound_Button : MonoBehaviour {
 	public int ContentID;
 	private String audio_path = "Sound/narration";
 
-	private Boolean Naration_Flag = true;
+	private Boolean Narration_Flag = true;
 	private Boolean Target_Flag = true;
 	private Boolean PlayCount;
 
@@ -40,7 +40,7 @@ public class Sound_Button : MonoBehaviour {
 			transform.GetComponent<AudioSource>().Stop();
 			Target_Flag = false;
 			PlayCount = false;
-			Naration_Flag = true;
+			Narration_Flag = true;
 		}
 	}
 
@@ -49,21 +49,21 @@ public class Sound_Button : MonoBehaviour {
 		Help_ExitScript helpScript = helpObj.GetComponent <Help_ExitScript>();
 		
 		if (helpScript.Sound_onclick) {
-			if (!transform.GetComponent<AudioSource>().isPlaying && Naration_Flag) {
+			if (!transform.GetComponent<AudioSource>().isPlaying && Narration_Flag) {
 				transform.GetComponent<AudioSource>().loop = false;
 				// ContentID is 1-based; ContentID 1 plays the first loaded clip, and a value of 0
 				// or above the clip count throws.
 				transform.GetComponent<AudioSource>().clip = (AudioClip) audioClips[ContentID - 1];
 				transform.GetComponent<AudioSource>().Play();
-				Naration_Flag = false;
+				Narration_Flag = false;
 				PlayCount = true;
-			}else if (helpScript.Sound_onclick && !Naration_Flag && !transform.GetComponent<AudioSource>().isPlaying && PlayCount) {
+			}else if (helpScript.Sound_onclick && !Narration_Flag && !transform.GetComponent<AudioSource>().isPlaying && PlayCount) {
 				helpScript.Sound_onclick = false;
 			}
 		}else{
 			// Clearing the flag mid-play stops narration and allows a fresh start next time.
 			transform.GetComponent<AudioSource>().Stop();
-			Naration_Flag = true;
+			Narration_Flag = true;
 		}
 	}
 }

@@ -74,7 +74,7 @@ public class TouchInteractionScript : MonoBehaviour {
 		if(Input.touchCount == 1){
 
 			if(Input.GetTouch(0).phase == TouchPhase.Began){
-				TouchRejectScript.mTouchInterection = true;
+				TouchRejectScript.mTouchInteraction = true;
 			}else if(Input.GetTouch(0).phase == TouchPhase.Moved){
 				// Any nonzero mRotationValue snaps the model back to its starting rotation before
 				// each drag step, so the drag then starts from that pose.
@@ -88,9 +88,9 @@ public class TouchInteractionScript : MonoBehaviour {
 				this.transform.Rotate(new Vector3(Input.GetTouch(0).deltaPosition.y,0,0) * 0.8f, Space.Self);
 				// The flag is false only while a finger is moving; Began and Ended set it back to
 				// true.
-				TouchRejectScript.mTouchInterection = false;
+				TouchRejectScript.mTouchInteraction = false;
 			}else if(Input.GetTouch(0).phase == TouchPhase.Ended){
-				TouchRejectScript.mTouchInterection = true;
+				TouchRejectScript.mTouchInteraction = true;
 			}
 
 		} 
@@ -99,7 +99,7 @@ public class TouchInteractionScript : MonoBehaviour {
 			
 			if(Input.GetTouch(0).phase == TouchPhase.Began || 
 			   Input.GetTouch(1).phase == TouchPhase.Began){
-				TouchRejectScript.mTouchInterection = true;
+				TouchRejectScript.mTouchInteraction = true;
 				mInitTouchDist = Vector2.Distance(Input.GetTouch(0).position, Input.GetTouch(1).position);
 			}else if(Input.GetTouch(0).phase == TouchPhase.Moved || 
 			         Input.GetTouch(1).phase == TouchPhase.Moved){
@@ -119,13 +119,13 @@ public class TouchInteractionScript : MonoBehaviour {
 					}					
 				}
 				
-				TouchRejectScript.mTouchInterection = false;
+				TouchRejectScript.mTouchInteraction = false;
 				// The distance is kept so the next frame compares against this one, not against
 				// the first touch.
 				mInitTouchDist = st;
 			}else if(Input.GetTouch(0).phase == TouchPhase.Ended || 
 			         Input.GetTouch(1).phase == TouchPhase.Ended) {
-				TouchRejectScript.mTouchInterection = true;
+				TouchRejectScript.mTouchInteraction = true;
 				mInitTouchDist = 0;
 			}
 			

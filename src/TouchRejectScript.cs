@@ -10,21 +10,21 @@ public class TouchRejectScript {
 	/// This list is static, so every instance shares one set of blocked rectangles, and the
 	/// constructor creates it only once.
 	/// </summary>
-	private static System.Collections.ArrayList mNoneTouchArear;
+	private static System.Collections.ArrayList mNoneTouchArea;
 	
 	
 	public TouchRejectScript () {
-		if(mNoneTouchArear == null){
-			mNoneTouchArear = new System.Collections.ArrayList();
+		if(mNoneTouchArea == null){
+			mNoneTouchArea = new System.Collections.ArrayList();
 		}
 	}
 	
 	public System.Collections.ArrayList noneTouchRects {
-		get{ return mNoneTouchArear; }
+		get{ return mNoneTouchArea; }
 	}
 	
-	public bool touchInterection {
-		get{ return mTouchInterection; }
+	public bool touchInteraction {
+		get{ return mTouchInteraction; }
 	}
 	
 	public bool TouchRejectCheckFromTouchPosition(Vector2 vector){
@@ -35,7 +35,7 @@ public class TouchRejectScript {
 		
 		// The bounds are strict, so a point exactly on an edge is not blocked. An empty list
 		// always returns false.
-		foreach(Rect rect in mNoneTouchArear) {
+		foreach(Rect rect in mNoneTouchArea) {
 			float txMArea = rect.x;		// 左端
 			float txPArea = rect.x + rect.width;	// 右端
 			float tyMArea = rect.y;			// 下段
@@ -50,7 +50,7 @@ public class TouchRejectScript {
 	}
 	
 	/// <summary>
-	/// This shared flag is written by TouchInteractionScript and read through touchInterection.
+	/// This shared flag is written by TouchInteractionScript and read through touchInteraction.
 	/// </summary>
-	public static bool mTouchInterection = true;
+	public static bool mTouchInteraction = true;
 }

@@ -53,7 +53,7 @@ public class WalkScript1 : MonoBehaviour {
 	AnimationState state;
 	int effectCount;
 	public GameObject[] footEffect;
-	Vector3 ObjPosion;
+	Vector3 ObjPosition;
 	public GameObject[] footDummy;
 	
 	// Use this for initialization

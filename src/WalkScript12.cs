@@ -45,7 +45,7 @@ public class WalkScript12 : MonoBehaviour {
 	int effectCount;
 	public GameObject [] footEffect;
 
-	Vector3 ObjPosion;
+	Vector3 ObjPosition;
 	public GameObject [] footDummy;
 
 	// Use this for initialization

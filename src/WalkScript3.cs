@@ -53,7 +53,7 @@ public class WalkScript3 : MonoBehaviour {
 	AnimationState state;
 	int effectCount;
 	public GameObject[] footEffect;
-	Vector3 ObjPosion;
+	Vector3 ObjPosition;
 	public GameObject[] footDummy;
 	
 	// Use this for initialization

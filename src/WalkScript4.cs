@@ -63,7 +63,7 @@ public class WalkScript4 : MonoBehaviour
 
 		int effectCount;
 		public GameObject[] footEffect;
-		Vector3 ObjPosion;
+		Vector3 ObjPosition;
 
 		public GameObject[] footDummy;
 

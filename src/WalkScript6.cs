@@ -63,7 +63,7 @@ public class WalkScript6 : MonoBehaviour
 
 		int effectCount;
 		public GameObject[] footEffect;
-		Vector3 ObjPosion;
+		Vector3 ObjPosition;
 
 		public GameObject[] footDummy;
 

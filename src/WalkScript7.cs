@@ -64,7 +64,7 @@ public class WalkScript7 : MonoBehaviour
 
 		int effectCount;
 		public GameObject[] footEffect;
-		Vector3 ObjPosion;
+		Vector3 ObjPosition;
 
 		public GameObject[] footDummy;
 

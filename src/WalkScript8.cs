@@ -57,7 +57,7 @@ public class WalkScript8 : MonoBehaviour {
 	AnimationState state;
 	private int effectCount;
 	public GameObject[] footEffect;
-	private Vector3 ObjPosion;
+	private Vector3 ObjPosition;
 	public GameObject[] footDummy;
 
 	// Use this for initialization
