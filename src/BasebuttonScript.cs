@@ -344,7 +344,6 @@ public class BasebuttonScript : MonoBehaviour
             float _buttonHeight = barWidth * 0.27f;
             float _x = Screen.width - buttonWidth * cnt / FRAME_RATE;
             float _y = Screen.height - _buttonHeight - padding;
-            float _barHeight = barWidth * 0.27f + padding;
 
             MenubarRect = new Rect(_x, _y, buttonWidth, _buttonHeight);
 
@@ -376,8 +375,6 @@ public class BasebuttonScript : MonoBehaviour
             _x = Screen.width - (buttonWidth * 4) - (padding * 4) + MenubarRect.width - MenubarRect.width * cnt / FRAME_RATE;
 
             EatRect = new Rect(_x, _y, buttonWidth, _buttonHeight);
-
-            _x = Screen.width - (buttonWidth * 5) - (padding * 5) + MenubarRect.width - MenubarRect.width * cnt / FRAME_RATE;
         }
         //////////////////////////////////////////////////////////////////////
         else
@@ -388,8 +385,6 @@ public class BasebuttonScript : MonoBehaviour
                 cnt = FRAME_RATE;
 
             float padding = 10f;    // 버튼 사이의 간격
-
-            float menuRatio = (float) MenuA.width / MenuA.height;
 
             float buttonWidth = Screen.width * 0.09f * 4f + padding * 5f;
             float _buttonHeight = Screen.width * 0.09f;
@@ -430,8 +425,6 @@ public class BasebuttonScript : MonoBehaviour
             _x = Screen.width - (buttonWidth * 4) - (padding * 4) + MenubarRect.width * cnt / FRAME_RATE;
 
             EatRect = new Rect(_x, _y, buttonWidth, _buttonHeight);
-
-            _x = Screen.width - (buttonWidth * 5) - (padding * 5) + MenubarRect.width * cnt / FRAME_RATE;
         }
     }
 

@@ -76,7 +76,6 @@ public class GlobalScript_1 : MonoBehaviour {
 	/// Clip order is relied on: 0 entrance, 1 idle, 3 roar, 4 eat; index 2 is not used here.
 	/// </summary>
 	private void GetAudioClips() {
-		audioClips = new UnityEngine.Object[5];
 		audioClips = Resources.LoadAll (audio_path);
 
 		transform.GetComponent<AudioSource> ().Stop ();

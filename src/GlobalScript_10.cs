@@ -82,9 +82,7 @@ public class GlobalScript_10 : MonoBehaviour {
 	}
 
 	void GetAudioClips() {
-		audioClips = new Object [5];
-		// LoadAll returns a new array, replacing the one allocated just above. Clip order comes
-		// from the loader, not from names.
+		// Clip order comes from the loader, not from names.
 		audioClips = Resources.LoadAll (audio_path);
 
 		transform.GetComponent<AudioSource> ().Stop ();

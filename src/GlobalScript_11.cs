@@ -64,7 +64,6 @@ public class GlobalScript_11 : MonoBehaviour
 		}
 		
 		private void GetAudioClips(){
-			audioClips = new Object[5];
 			audioClips=Resources.LoadAll(audio_path);
 			transform.GetComponent<AudioSource>().Stop();
 		}

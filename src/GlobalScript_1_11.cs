@@ -53,10 +53,7 @@ public class GlobalScript_1_11 : MonoBehaviour {
 
 	void GetAudioClips()
 	{
-		audioClips = new Object[10];
-
-		// The new array created just above is replaced by this call. Needs at least two assets
-		// under audio_path, since index 1 is used as the loop clip.
+		// Needs at least two assets under audio_path, since index 1 is used as the loop clip.
 		audioClips = Resources.LoadAll (audio_path);
 
 		transform.GetComponent <AudioSource> ().Stop (); 

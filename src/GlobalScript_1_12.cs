@@ -52,11 +52,8 @@ public class GlobalScript_1_12 : MonoBehaviour {
 	
 	void GetAudioClips()
 	{
-		audioClips = new Object[10];
-		
-		// The new array created just above is replaced by this call. Needs at least two assets
-		// under audio_path; index 1 is used as the loop clip, and the cast fails if that asset is
-		// not an AudioClip.
+		// Needs at least two assets under audio_path; index 1 is used as the loop clip, and the
+		// cast fails if that asset is not an AudioClip.
 		audioClips = Resources.LoadAll (audio_path);
 		
 		transform.GetComponent <AudioSource> ().Stop (); 

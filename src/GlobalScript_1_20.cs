@@ -69,8 +69,6 @@ public class GlobalScript_1_20 : MonoBehaviour
 	//オーディオデータをロード
 	private void GetAudioClips()
 	{
-		//メモリを確保
-		audioClips = new Object[10];
 		//リソースをロード
 		audioClips = Resources.LoadAll(audio_path);
 		//Unity画面上のAnimationがオーディオに使われないようにする

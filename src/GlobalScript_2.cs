@@ -73,7 +73,6 @@ public class GlobalScript_2 : MonoBehaviour {
 	}
 	
 	void GetAudioClips() {
-		audioClips = new Object [5];
 		audioClips = Resources.LoadAll (audio_path);
 		
 		transform.GetComponent<AudioSource> ().Stop ();

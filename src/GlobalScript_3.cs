@@ -78,9 +78,6 @@ bool sound_onClick;
 
 	void GetAudioClips()
 	{
-		audioClips 	= new Object[5];
-		// LoadAll returns its own array, so the five-slot array above is replaced and its size has
-		// no effect.
 		audioClips 	= Resources.LoadAll(audio_path);
 	
 		transform.GetComponent<AudioSource>().Stop();	

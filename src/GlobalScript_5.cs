@@ -87,7 +87,6 @@ public class GlobalScript_5 : MonoBehaviour
 	
 	void GetAudioClips()
 	{
-		audioClips = new UnityEngine.Object[5];
 		audioClips = Resources.LoadAll (audio_path);
 		transform.GetComponent<AudioSource>().Stop ();	
 	}

@@ -92,7 +92,6 @@ public class GlobalScript_6 : MonoBehaviour
 	
 	void GetAudioClips()
 	{
-		audioClips = new UnityEngine.Object[5];
 		audioClips = Resources.LoadAll (audio_path);
 		transform.GetComponent<AudioSource>().Stop ();	
 	}

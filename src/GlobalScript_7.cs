@@ -79,11 +79,8 @@ public class GlobalScript_7 : MonoBehaviour {
 
 	void GetAudioClips()
 	{
-		audioClips = new Object[5];
-
-		// audioClips replaces the array allocated above. Indices 0, 1, 3 and 4 are read later, so
-		// audio_path must yield at least five objects, each an AudioClip, in the order LoadAll
-		// returns them.
+		// Indices 0, 1, 3 and 4 are read later, so audio_path must yield at least five objects, each
+		// an AudioClip, in the order LoadAll returns them.
 		audioClips = Resources.LoadAll(audio_path);
 
 		transform.GetComponent<AudioSource> ().Stop ();

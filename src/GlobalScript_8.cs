@@ -74,10 +74,8 @@ public class GlobalScript_8 : MonoBehaviour {
 
 	void GetAudioClips()
 	{
-		audioClips = new Object[5];
-
-		// audioClips replaces the array above. Indices 0, 1, 3 and 4 are read later, so audio_path
-		// must yield at least five AudioClips in LoadAll order.
+		// Indices 0, 1, 3 and 4 are read later, so audio_path must yield at least five AudioClips in
+		// LoadAll order.
 		audioClips = Resources.LoadAll(audio_path);
 
 		transform.GetComponent<AudioSource> ().Stop ();

@@ -47,7 +47,6 @@ public class GlobalScript_9 : MonoBehaviour
 
 	void GetAudioClips()
 	{
-		audioClips = new Object[5];
 		// Clips are used by index (0 entrance, 1 idle, 3 roar, 4 eat), so the folder must give at
 		// least five objects and those four must be AudioClips.
 		audioClips = Resources.LoadAll (audio_path);

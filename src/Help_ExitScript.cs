@@ -174,14 +174,6 @@ public class Help_ExitScript : MonoBehaviour {
 		startY = mar * 2;
 		HomeRect = new Rect (startX, startY, w, h);
 
-		// These values are computed and then overwritten below without being used to build a rect.
-		w = Screen.width * 0.07f;
-		h = Screen.width * 0.14f;
-		startX = HelpHomeRect.width - w-(mar*10);
-		startY = (HelpHomeRect.height - h) * 0.5f;
-
-		startX = (mar*10);
-
 		w = Screen.width * 0.07f;
 		h = w;
 		startX = HelpHomeRect.width - w - (mar * 4);

@@ -108,10 +108,6 @@ public class MenuSelectButton : MonoBehaviour {
 		Application.OpenURL (address);
 	}
 
-	/// <summary>
-	/// Only the last assignments to width, height and start position take effect; earlier values
-	/// are overwritten.
-	/// </summary>
 	private void GetGUIRect() {
 		float width = Screen.width;
 		float height = Screen.height;
@@ -119,12 +115,6 @@ public class MenuSelectButton : MonoBehaviour {
 		float startPosX = 0;
 		float startPosY = 0;
 
-		width = (float) Screen.width * 0.3f;
-		height = (float)Screen.width * 0.1f;
-		
-		startPosX = Screen.width / 7 * 3;
-		startPosY = Screen.height / 3;
-		
 		float marginY = Screen.height * 0.011f;
 		// Four full-width rows, each 20.3% of the screen height, stacked from the top with 1.1%
 		// gaps after a 7.614% top margin; on a 1920-high screen the first row starts at about 167

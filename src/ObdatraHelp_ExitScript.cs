@@ -143,12 +143,6 @@ public class ObdatraHelp_ExitScript : MonoBehaviour
 				posY = margin * 2;
 				HomeRect = new Rect (posX, posY, width, height);
 
-				// The width, height and position worked out here are not stored in any Rect.
-				width = Screen.width * 0.07f;
-				height = Screen.width * 0.14f;
-				posX = HelpHomeRect.width - width - margin * 10;
-				posY = ((HelpHomeRect.height - height)) * 0.5f;
-
 				width = Screen.width * 0.06f;
 				height = width;
 				posX = (Screen.width) * 0.92f;

@@ -25,9 +25,7 @@ public class ObdatraSound_Button : MonoBehaviour
 	// 리소스 -> 오디오클립 배열 저장, 초기 오디오 정지
 	private void GetAudioClips()
 	{
-		audioClips = new Object [10];
-		// LoadAll replaces the array allocated above, so the clip count is whatever the folder
-		// holds.
+		// The clip count is whatever the folder holds.
 		audioClips = Resources.LoadAll (audio_path);
 
 		this.transform.GetComponent<AudioSource> ().Stop();

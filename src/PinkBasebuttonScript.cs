@@ -170,11 +170,6 @@ public class PinkBasebuttonScript : MonoBehaviour
 		by = ba * 2.0f;
 		HomeRect = new Rect (bx, by, bw, bh);
 		
-		bw = Screen.width * 0.07f;
-		bh = Screen.width * 0.14f;
-		bx = HelpHomeRect.width-bw-(ba*10);
-		by = (HelpHomeRect.height - bh)* 0.5f;
-		
 		bw = Screen.width * 0.06f;
 		bh = bw;
 		

@@ -16,12 +16,7 @@ public class Sound_Button : MonoBehaviour {
 		GetAudioClips ();
 	}
 
-	/// <summary>
-	/// LoadAll replaces the preallocated array, so its size comes from the number of assets in the
-	/// folder, not from 10.
-	/// </summary>
 	private void GetAudioClips() {
-		audioClips = new UnityEngine.Object[10];
 		audioClips = Resources.LoadAll (audio_path);
 		
 		transform.GetComponent<AudioSource> ().Stop ();

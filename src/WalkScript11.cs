@@ -62,7 +62,6 @@ public class WalkScript11 : MonoBehaviour {
 	// 리소스 -> 오디오 클립 배열 저장, 오디오 정지
 	void GetAudioClips()
 	{	
-		audioClips = new Object [15];
 		audioClips = Resources.LoadAll (audio_path);
 		this.transform.GetComponent<AudioSource> ().Stop ();
 	}

@@ -251,7 +251,6 @@ public class WalkScript3 : MonoBehaviour {
 	
 	//オーディオクリップを取得する
 	void GetAudioClips () {
-		audioClips = new Object[15];
 		//Resources.LoadAllにて フォルダのPathを取得
 		audioClips = Resources.LoadAll(audio_path);
 		// Silences the source so nothing plays until the first idle or walk state.

@@ -52,8 +52,6 @@ public class WalkScript4 : MonoBehaviour
 
 		void GetAudioClips(){
 
-				audioClips = new Object[15];
-
 				audioClips = Resources.LoadAll (audio_path);
 
 				// Starts silent, so no clip plays before the first idle or walk switch.

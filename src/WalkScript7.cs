@@ -53,8 +53,6 @@ public class WalkScript7 : MonoBehaviour
 		void GetAudioClips ()
 		{
 
-				audioClips = new Object[15];
-
 				audioClips = Resources.LoadAll (audio_path);
 
 				// Starts silent until the first idle or walk switch.

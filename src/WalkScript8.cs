@@ -72,7 +72,6 @@ public class WalkScript8 : MonoBehaviour {
 	}
 	void GetAudioClips()
 	{
-		audioClips = new UnityEngine.Object[15];
 		audioClips = Resources.LoadAll (audio_path);
 
 		this.transform.GetComponent<AudioSource>().Stop ();
