@@ -416,7 +416,7 @@ public class EventbuttonScript : MonoBehaviour {
 
 		float menubar_height = Screen.width / 3f;
 		// Throws if the hidden_btn texture failed to load, because MenuA is then null.
-		float width_height = (float)MenuA.width / (float)MenuA.height;
+		float width_height = (float)MenuA.width / MenuA.height;
 
 		if (menu_open) {
 			if (cnt < FRAME_RATE) {
@@ -488,7 +488,7 @@ public class EventbuttonScript : MonoBehaviour {
 
 
 			height = Screen.width * 0.09f;
-			width = height * ((float)MenuA.width / (float)MenuA.height);
+			width = height * ((float)MenuA.width / MenuA.height);
 			
 			x = Screen.width - MenubarRect.width - width + (MenubarRect.width * (cnt / FRAME_RATE));
 			y = Screen.height - height - offset;

@@ -55,10 +55,10 @@ public class GlobalScript_11 : MonoBehaviour
 		
 		private void SetAnimationPlayMode(){
 
-			transform.GetComponent<Animation>().transform.GetComponent<Animation>()[ANI_ENTER].wrapMode = WrapMode.Once;
-			transform.GetComponent<Animation>().transform.GetComponent<Animation>()[ANI_WAIT].wrapMode = WrapMode.Loop;
-			transform.GetComponent<Animation>().transform.GetComponent<Animation>()[ANI_WALK].wrapMode = WrapMode.Loop;
-			transform.GetComponent<Animation>().transform.GetComponent<Animation>()[ANI_ROAR].wrapMode = WrapMode.Once;
+			transform.GetComponent<Animation>()[ANI_ENTER].wrapMode = WrapMode.Once;
+			transform.GetComponent<Animation>()[ANI_WAIT].wrapMode = WrapMode.Loop;
+			transform.GetComponent<Animation>()[ANI_WALK].wrapMode = WrapMode.Loop;
+			transform.GetComponent<Animation>()[ANI_ROAR].wrapMode = WrapMode.Once;
 			
 			transform.GetComponent<Animation>().Stop();
 		}

@@ -50,7 +50,7 @@ public class GlobalScript_2 : MonoBehaviour {
 	}
 	
 	void ValueInit() {
-		JoyObj    = GameObject.FindGameObjectWithTag("JoyStick") as GameObject;
+		JoyObj    = GameObject.FindGameObjectWithTag("JoyStick");
 		JoyScript = JoyObj.GetComponent<JoyStickScript>();
 		
 		PlayIndex = 0;
@@ -80,7 +80,7 @@ public class GlobalScript_2 : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		GameObject baseSignal = GameObject.FindGameObjectWithTag("GUI_base") as GameObject;
+		GameObject baseSignal = GameObject.FindGameObjectWithTag("GUI_base");
 		BasebuttonScript baseButton = baseSignal.GetComponent<BasebuttonScript> ();
 		
 		checkMarkerScript = GameObject.FindGameObjectWithTag ("TrackerCheck").GetComponent<CheckMarkerScript>();
@@ -241,10 +241,10 @@ public class GlobalScript_2 : MonoBehaviour {
 	}
 	
 	void CheckMenuState() {
-		GameObject baseSignal = GameObject.FindGameObjectWithTag("GUI_base") as GameObject;
+		GameObject baseSignal = GameObject.FindGameObjectWithTag("GUI_base");
 		BasebuttonScript baseButton = baseSignal.GetComponent<BasebuttonScript>();
 		
-		GameObject eventSignal = GameObject.FindGameObjectWithTag("GUI_event") as GameObject;
+		GameObject eventSignal = GameObject.FindGameObjectWithTag("GUI_event");
 		Help_ExitScript replayButton= eventSignal.GetComponent<Help_ExitScript>();
 		
 		int tempIndex = PlayIndex;

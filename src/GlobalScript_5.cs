@@ -55,7 +55,7 @@ public class GlobalScript_5 : MonoBehaviour
 	void ValueInit()
 	{
 		JoyObj = GameObject.FindGameObjectWithTag("JoyStick");
-		JoyScript = (JoyStickScript)JoyObj.GetComponent<JoyStickScript>();
+		JoyScript = JoyObj.GetComponent<JoyStickScript>();
 
 		PlayIndex = 0;
 		PlayStart = false;

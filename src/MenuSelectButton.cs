@@ -121,8 +121,8 @@ public class MenuSelectButton : MonoBehaviour {
 		// and rows are about 390 tall.
 		float firstMarginY = Screen.height * 0.07614f;
 		
-		width = (float) Screen.width * 1.0f;
-		height = (float) Screen.height * 0.203f;
+		width = Screen.width;
+		height = Screen.height * 0.203f;
 		
 		startPosX = 0;
 		startPosY = firstMarginY + marginY;

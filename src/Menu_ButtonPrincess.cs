@@ -110,9 +110,9 @@ public class Menu_ButtonPrincess : MonoBehaviour
 	{
 		// The popup keeps the image's aspect ratio: height = half screen width divided by
 		// width/height.
-		float ra = (float)mExitImage.width/(float)mExitImage.height;
-		float bottomY = (float)Screen.height * 0.05f;
-		float width = (float)Screen.width * 0.5f;
+		float ra = (float)mExitImage.width/mExitImage.height;
+		float bottomY = Screen.height * 0.05f;
+		float width = Screen.width * 0.5f;
 		float height = width / ra;
 		originRect = new Rect((Screen.width - width) / 2, (Screen.height - height) - bottomY, width, height);
 	}

@@ -274,7 +274,7 @@ public class ObdatraBasebuttonScript : MonoBehaviour
 			float gap = 10.0f;
 			// Keeps the menu button's aspect ratio. MenuA must have loaded, or this line throws on
 			// every frame.
-			float rate = (float)MenuA.width/(float)MenuA.height;
+			float rate = (float)MenuA.width/MenuA.height;
 			float width;
 			float height;
 			
