@@ -26,8 +26,7 @@ public class GlobalScript_10 : MonoBehaviour {
 	private bool bShowContent;
 
 	/// <summary>
-	/// PlayIndex takes these values: 0 idle, 1 walk, 2 roar, 3 eat. CheckMenuState assigns the raw
-	/// numbers, so they must match this order.
+	/// PlayIndex takes these values: 0 idle, 1 walk, 2 roar, 3 eat.
 	/// </summary>
 	private enum PlayIndexPart {
 		PLAY_INDEX_WAIT = 0,
@@ -59,7 +58,7 @@ public class GlobalScript_10 : MonoBehaviour {
 		JoyObj   = GameObject.FindGameObjectWithTag("JoyStick");
 		JoyScript = JoyObj.GetComponent<JoyStickScript>();
 
-		PlayIndex = 0;
+		PlayIndex = (int)PlayIndexPart.PLAY_INDEX_WAIT;
 		PlayStart = false;
 
 		SetAnimationPlayMode();
@@ -161,7 +160,7 @@ public class GlobalScript_10 : MonoBehaviour {
 				// played once (loop false) and the index returns to idle.
 				if(PlayStart && !transform.GetComponent<AudioSource>().isPlaying){
 					transform.GetComponent<AudioSource>().Stop();
-					PlayIndex = 0;
+					PlayIndex = (int)PlayIndexPart.PLAY_INDEX_WAIT;
 
 					state = GetComponent<Animation> () [ANI_WAIT];
 					
@@ -198,7 +197,7 @@ public class GlobalScript_10 : MonoBehaviour {
 
 				if (PlayStart && !transform.GetComponent<AudioSource> ().isPlaying) {
 					transform.GetComponent<AudioSource> ().Stop ();
-					PlayIndex = 0;
+					PlayIndex = (int)PlayIndexPart.PLAY_INDEX_WAIT;
 					
 					state = GetComponent<Animation> () [ANI_WAIT];
 					
@@ -240,7 +239,7 @@ public class GlobalScript_10 : MonoBehaviour {
 		} else {
 			// Marker lost: stop everything and drop to idle. PlayStart is cleared, so the
 			// entrance block runs again when the marker returns.
-			PlayIndex = 0;
+			PlayIndex = (int)PlayIndexPart.PLAY_INDEX_WAIT;
 			bFoundMarker = false;
 			PlayStart = false;
 
@@ -270,11 +269,11 @@ public class GlobalScript_10 : MonoBehaviour {
 			if(baseButton.walk)
 			{
                 if (baseButton.eat_1) {
-					PlayIndex = 3;	
+					PlayIndex = (int)PlayIndexPart.PLAY_INDEX_EAT_MEAT;	
                 } else if (baseButton.roar){
-					PlayIndex = 2;
+					PlayIndex = (int)PlayIndexPart.PLAY_INDEX_ROAR;
                 } else{
-					PlayIndex = 1;
+					PlayIndex = (int)PlayIndexPart.PLAY_INDEX_WALK;
                 }
 			}
 			
@@ -305,7 +304,7 @@ public class GlobalScript_10 : MonoBehaviour {
 			transform.GetComponent<AudioSource>().Play();
 			transform.GetComponent<Animation>().CrossFadeQueued(ANI_WAIT);
 			
-			PlayIndex = 0;
+			PlayIndex = (int)PlayIndexPart.PLAY_INDEX_WAIT;
 			baseButton.onclick = false;
 			baseButton.walk = true;
 			baseButton.roar = false;

@@ -44,7 +44,7 @@ public class GlobalScript_11 : MonoBehaviour
 		private void ValueInit(){
 			JoyObj = GameObject.FindGameObjectWithTag ("JoyStick");
 			JoyScript = JoyObj.GetComponent<ObdatraJoyStickScript> ();
-			PlayIndex=0;
+			PlayIndex=(int)PlayIndexPart.PLAY_INDEX_WAIT;
 			PlayStart=false;
 			
 			SetAnimationPlayMode();

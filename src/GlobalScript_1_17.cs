@@ -44,7 +44,7 @@ public class GlobalScript_1_17 : MonoBehaviour
 		SetRenderControl(false);
 
 		//値を初期化
-		PlayIndex = 0;
+		PlayIndex = (int)PlayIndexPart.PLAY_INDEX_WAIT;
 		PlayStart = false;
 		
 		//アニメーションプレイ設定
@@ -124,7 +124,7 @@ public class GlobalScript_1_17 : MonoBehaviour
 		{
 			//初期化
 			SetRenderControl(false);
-			PlayIndex = 0;
+			PlayIndex = (int)PlayIndexPart.PLAY_INDEX_WAIT;
 			SubPlayIndex = 0;
 			// Cleared so the next match calls Play again and the animation starts over.
 			PlayStart = false;

@@ -53,7 +53,7 @@ public class GlobalScript_2 : MonoBehaviour {
 		JoyObj    = GameObject.FindGameObjectWithTag("JoyStick");
 		JoyScript = JoyObj.GetComponent<JoyStickScript>();
 		
-		PlayIndex = 0;
+		PlayIndex = (int)PlayIndexPart.PLAY_INDEX_WAIT;
 		PlayStart = false;		
 		
 		SetAnimationPlayMode();
@@ -146,7 +146,7 @@ public class GlobalScript_2 : MonoBehaviour {
 				// end the roar early.
 				if(PlayStart && !transform.GetComponent<AudioSource>().isPlaying){
 					transform.GetComponent<AudioSource>().Stop();
-					PlayIndex = 0;
+					PlayIndex = (int)PlayIndexPart.PLAY_INDEX_WAIT;
 
 					state = GetComponent<Animation> () [ANI_WAIT];
 					
@@ -189,7 +189,7 @@ public class GlobalScript_2 : MonoBehaviour {
 				// once.
 				if (PlayStart && !transform.GetComponent<AudioSource> ().isPlaying) {
 					transform.GetComponent<AudioSource> ().Stop ();
-					PlayIndex = 0;
+					PlayIndex = (int)PlayIndexPart.PLAY_INDEX_WAIT;
 					
 					state = GetComponent<Animation> () [ANI_WAIT];
 					
@@ -228,7 +228,7 @@ public class GlobalScript_2 : MonoBehaviour {
 		} else {
 			// Marker lost: stop all audio, including the parent's background loop, and return to
 			// idle.
-			PlayIndex = 0;
+			PlayIndex = (int)PlayIndexPart.PLAY_INDEX_WAIT;
 			bFoundMarker = false;
 			PlayStart = false;
 			
@@ -254,11 +254,11 @@ public class GlobalScript_2 : MonoBehaviour {
 			if(baseButton.walk)
 			{
 				if (baseButton.eat_1)
-					PlayIndex = 3;	
+					PlayIndex = (int)PlayIndexPart.PLAY_INDEX_EAT_MEAT;	
 				else if (baseButton.roar)
-					PlayIndex = 2;
+					PlayIndex = (int)PlayIndexPart.PLAY_INDEX_ROAR;
 				else
-					PlayIndex = 1;
+					PlayIndex = (int)PlayIndexPart.PLAY_INDEX_WALK;
 			}
 			
 			// Only a real state change restarts audio; repeated taps on the current action are
@@ -289,7 +289,7 @@ public class GlobalScript_2 : MonoBehaviour {
 			transform.GetComponent<AudioSource>().Play();
 			transform.GetComponent<Animation>().CrossFadeQueued(ANI_WAIT);
 			
-			PlayIndex = 0;
+			PlayIndex = (int)PlayIndexPart.PLAY_INDEX_WAIT;
 			baseButton.onclick = false;
 			baseButton.walk = true;
 			baseButton.roar = false;

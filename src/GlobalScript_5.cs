@@ -57,7 +57,7 @@ public class GlobalScript_5 : MonoBehaviour
 		JoyObj = GameObject.FindGameObjectWithTag("JoyStick");
 		JoyScript = JoyObj.GetComponent<JoyStickScript>();
 
-		PlayIndex = 0;
+		PlayIndex = (int)PlayIndexPart.PLAY_INDEX_WAIT;
 		PlayStart = false;
 		
 		SetAnimationPlayMode ();
@@ -166,7 +166,7 @@ public class GlobalScript_5 : MonoBehaviour
 				if(PlayStart == true && transform.GetComponent<AudioSource>().isPlaying == false)
 				{
 					transform.GetComponent<AudioSource>().Stop ();
-					PlayIndex = 0;
+					PlayIndex = (int)PlayIndexPart.PLAY_INDEX_WAIT;
 					
 					state = GetComponent<Animation>()[ANI_WAIT];
 					
@@ -200,7 +200,7 @@ public class GlobalScript_5 : MonoBehaviour
 				if(PlayStart == true && transform.GetComponent<AudioSource>().isPlaying == false)
 				{
 					transform.GetComponent<AudioSource>().Stop ();
-					PlayIndex = 0;
+					PlayIndex = (int)PlayIndexPart.PLAY_INDEX_WAIT;
 					
 					state = GetComponent<Animation>()[ANI_WAIT];
 					
@@ -249,7 +249,7 @@ public class GlobalScript_5 : MonoBehaviour
 		{
 			// Marker lost or a different content found: stop everything and re-arm the pose reset,
 			// the entrance and background sound.
-			PlayIndex = 0;
+			PlayIndex = (int)PlayIndexPart.PLAY_INDEX_WAIT;
 			
 			bFoundMarker = false;
 			PlayStart = false;
@@ -323,7 +323,7 @@ public class GlobalScript_5 : MonoBehaviour
 			// StartEnterAni.
 			transform.GetComponent<Animation>().CrossFadeQueued (ANI_WAIT);
 			
-			PlayIndex = 0;
+			PlayIndex = (int)PlayIndexPart.PLAY_INDEX_WAIT;
 			GUI_BaseObj_Script.onclick = false;
 			GUI_BaseObj_Script.walk = true;
 			GUI_BaseObj_Script.roar = false;

@@ -62,7 +62,7 @@ public class GlobalScript_6 : MonoBehaviour
 		JoyObj = GameObject.FindGameObjectWithTag("JoyStick");
 		JoyScript = JoyObj.GetComponent<JoyStickScript>();
 
-		PlayIndex = 0;
+		PlayIndex = (int)PlayIndexPart.PLAY_INDEX_WAIT;
 		PlayStart = false;
 		
 		SetAnimationPlayMode ();
@@ -171,7 +171,7 @@ public class GlobalScript_6 : MonoBehaviour
 				if(PlayStart == true && transform.GetComponent<AudioSource>().isPlaying == false)
 				{
 					transform.GetComponent<AudioSource>().Stop ();
-					PlayIndex = 0;
+					PlayIndex = (int)PlayIndexPart.PLAY_INDEX_WAIT;
 					
 					state = GetComponent<Animation>()[ANI_WAIT];
 					
@@ -205,7 +205,7 @@ public class GlobalScript_6 : MonoBehaviour
 				if(PlayStart == true && transform.GetComponent<AudioSource>().isPlaying == false)
 				{
 					transform.GetComponent<AudioSource>().Stop ();
-					PlayIndex = 0;
+					PlayIndex = (int)PlayIndexPart.PLAY_INDEX_WAIT;
 					
 					state = GetComponent<Animation>()[ANI_WAIT];
 					
@@ -254,7 +254,7 @@ public class GlobalScript_6 : MonoBehaviour
 		{
 			// Marker lost or a different content found: stop everything and re-arm the pose reset,
 			// the entrance and background sound.
-			PlayIndex = 0;
+			PlayIndex = (int)PlayIndexPart.PLAY_INDEX_WAIT;
 			
 			bFoundMarker = false;
 			PlayStart = false;
@@ -328,7 +328,7 @@ public class GlobalScript_6 : MonoBehaviour
 			// StartEnterAni.
 			transform.GetComponent<Animation>().CrossFadeQueued (ANI_WAIT);
 			
-			PlayIndex = 0;
+			PlayIndex = (int)PlayIndexPart.PLAY_INDEX_WAIT;
 			GUI_BaseObj_Script.onclick = false;
 			GUI_BaseObj_Script.walk = true;
 			GUI_BaseObj_Script.roar = false;

@@ -54,7 +54,7 @@ public class GlobalScript_7 : MonoBehaviour {
 	{
 		JoyObj  = GameObject.FindGameObjectWithTag ("JoyStick");
 		JoyScript = JoyObj.GetComponent<JoyStickScript> ();
-		PlayIndex = 0;
+		PlayIndex = (int)PlayIndexPart.PLAY_INDEX_WAIT;
 		PlayStart = false;
 
 		SetAnimationPlayMode ();
@@ -168,7 +168,7 @@ public class GlobalScript_7 : MonoBehaviour {
 				if(PlayStart == true && transform.GetComponent<AudioSource>().isPlaying == false)
 				{
 					transform.GetComponent<AudioSource>().Stop();
-					PlayIndex  = 0;
+					PlayIndex  = (int)PlayIndexPart.PLAY_INDEX_WAIT;
 				    state = GetComponent<Animation> ()[ANI_WAIT];
 					transform.GetComponent<AudioSource>().loop = false;
 					transform.GetComponent<AudioSource>().clip = (AudioClip)audioClips[1];
@@ -207,7 +207,7 @@ public class GlobalScript_7 : MonoBehaviour {
 				if(PlayStart == true && transform.GetComponent<AudioSource>().isPlaying == false)
 				{
 					transform.GetComponent<AudioSource>().Stop();
-					PlayIndex  = 0;
+					PlayIndex  = (int)PlayIndexPart.PLAY_INDEX_WAIT;
 					state = GetComponent<Animation> ()[ANI_WAIT];
 					transform.GetComponent<AudioSource>().loop = false;
 					transform.GetComponent<AudioSource>().clip = (AudioClip)audioClips[1];
@@ -241,7 +241,7 @@ public class GlobalScript_7 : MonoBehaviour {
 		else 
 		{
 			// 해당 컨텐츠가 아니라면 멈춘다
-			PlayIndex = 0;
+			PlayIndex = (int)PlayIndexPart.PLAY_INDEX_WAIT;
 			bFoundMarker = false;
 			// Losing the marker resets PlayIndex and PlayStart, so the entrance plays again on return.
 			PlayStart = false;

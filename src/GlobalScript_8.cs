@@ -50,7 +50,7 @@ public class GlobalScript_8 : MonoBehaviour {
 	{
 		JoyObj  = GameObject.FindGameObjectWithTag ("JoyStick");
 		JoyScript = JoyObj.GetComponent<JoyStickScript> ();
-		PlayIndex = 0;
+		PlayIndex = (int)PlayIndexPart.PLAY_INDEX_WAIT;
 		PlayStart = false;
 
 		SetAnimationPlayMode ();
@@ -162,7 +162,7 @@ public class GlobalScript_8 : MonoBehaviour {
 				if(PlayStart == true && transform.GetComponent<AudioSource>().isPlaying == false)
 				{
 					transform.GetComponent<AudioSource>().Stop();
-					PlayIndex  = 0;
+					PlayIndex  = (int)PlayIndexPart.PLAY_INDEX_WAIT;
 				    state = GetComponent<Animation> ()[ANI_WAIT];
 					transform.GetComponent<AudioSource>().loop = false;
 					transform.GetComponent<AudioSource>().clip = (AudioClip)audioClips[1];
@@ -201,7 +201,7 @@ public class GlobalScript_8 : MonoBehaviour {
 				if(PlayStart == true && transform.GetComponent<AudioSource>().isPlaying == false)
 				{
 					transform.GetComponent<AudioSource>().Stop();
-					PlayIndex  = 0;
+					PlayIndex  = (int)PlayIndexPart.PLAY_INDEX_WAIT;
 					state = GetComponent<Animation> ()[ANI_WAIT];
 					transform.GetComponent<AudioSource>().loop = false;
 					transform.GetComponent<AudioSource>().clip = (AudioClip)audioClips[1];
@@ -230,7 +230,7 @@ public class GlobalScript_8 : MonoBehaviour {
 		else 
 		{
 			// 해당 컨텐츠가 아니라면 멈춘다
-			PlayIndex = 0;
+			PlayIndex = (int)PlayIndexPart.PLAY_INDEX_WAIT;
 			bFoundMarker = false;
 			PlayStart = false;
 			transform.GetComponent<Animation>().Stop();     // 모든 모션을 중단
