@@ -192,7 +192,7 @@ public class JoyStickScript : MonoBehaviour {
 					// Atan of dy/dx only spans -90..90 degrees, so the quadrant tests below
 					// rebuild the full angle. When dx is 0 the division gives infinity or NaN.
 					MoveAtan = Mathf.Atan (diffMoveLength.y / diffMoveLength.x);
-					MoveAngle = (MoveAtan / 3.14159265f) * 180;
+					MoveAngle = (MoveAtan / Mathf.PI) * 180;
 					
 					// Angles use GUI space with y down, so 0 degrees points right and values grow
 					// clockwise on screen when read as "360 - a" in the lower-right. For example,
@@ -224,7 +224,7 @@ public class JoyStickScript : MonoBehaviour {
 				diffMoveLength.y = (Screen.height - JoyMainMove.y) - JoyCenter.y;
 				
 				MoveAtan = Mathf.Atan (diffMoveLength.y / diffMoveLength.x);
-				MoveAngle = (MoveAtan / 3.14159265f) * 180;
+				MoveAngle = (MoveAtan / Mathf.PI) * 180;
 				
 				touchIn = true;
 				//조이스틱 메인 위치
