@@ -603,7 +603,7 @@ public class BasebuttonScript : MonoBehaviour
                 }
 
                 // Draws and handles the Eat button. It is reached only for cards 1 to 10.
-                InitValue();
+                MakeEatButton();
             }
 
             if (GUI.Button(EventRect, string.Empty, EventStyle))
@@ -775,7 +775,7 @@ public class BasebuttonScript : MonoBehaviour
 
     }
 
-    private void InitValue ( )
+    private void MakeEatButton ( )
     {
        
         // Choosing Eat cancels Roar. Roar likewise clears eat_1, so at most one of the two is set.

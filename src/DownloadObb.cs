@@ -17,7 +17,7 @@ public class DownloadObb : MonoBehaviour {
 	bool downloadStarted = false;
 	bool downloadEnd = false;
 	bool datfileCopy = false;
-	bool isExistObbfile = false;
+	bool showObbPopup = false;
 	bool datfileStart = false;
 	bool loadLevelStart = false;
 	bool OBBDownloadStart = false;
@@ -141,7 +141,7 @@ public class DownloadObb : MonoBehaviour {
 				// Raises the download popup only while no download is already being polled.
 				if (mainPath == null && OBBDownloadStart == false) 
 				{
-					isExistObbfile = true;
+					showObbPopup = true;
 				}		
 			}
 
@@ -156,7 +156,7 @@ public class DownloadObb : MonoBehaviour {
 				}
 			}
 	
-			if((isPlayIntro == true) && (isExistObbfile == true))
+			if((isPlayIntro == true) && (showObbPopup == true))
 			{
 				GUI.Label(bgRect, string.Empty, bgStyle);
 				GUI.Label(popupRect, string.Empty, popupStyle);
@@ -174,7 +174,7 @@ public class DownloadObb : MonoBehaviour {
 				{	
 					// Clearing the flag hides the popup at once so a second press cannot fetch
 					// twice.
-					isExistObbfile = false;
+					showObbPopup = false;
 					GooglePlayDownloader.FetchOBB();
 					StartCoroutine (OBBDownloadCheck ());
 				}

@@ -166,7 +166,7 @@ public class EventbuttonScript : MonoBehaviour {
 				}
 				// Threat, play, wait and habitat buttons are drawn after the event button and
 				// share the same slide position.
-				InitValue ();
+				MakeActivityButtons ();
 			}
 		} else if (targetNum == 3 || targetNum == 7 || targetNum == 10 || targetNum == 12) {
 
@@ -189,7 +189,7 @@ public class EventbuttonScript : MonoBehaviour {
 				onclick = true;
 				transform.GetComponent<AudioSource> ().Play ();
 			}
-			InitValue ();
+			MakeActivityButtons ();
 		} else if (targetNum == 8 || targetNum == 9) {
 			if (GUI.Button (EventRect, string.Empty, IdenStyle)) {
 				wait = false;
@@ -203,7 +203,7 @@ public class EventbuttonScript : MonoBehaviour {
 				even_text = false;
 				transform.GetComponent<AudioSource> ().Play ();
 			}
-			InitValue ();
+			MakeActivityButtons ();
 			
 			if (even_text && targetNum == 8) {
 				GUI.Label (text_identy1Rect, string.Empty, text_identy1Style);
@@ -527,7 +527,7 @@ public class EventbuttonScript : MonoBehaviour {
 	/// Draws the threat, play, wait and habitat buttons. Each button clears the other activity
 	/// flags and forces menu_open to true.
 	/// </summary>
-	private void InitValue(){
+	private void MakeActivityButtons(){
 		if (GUI.Button(ThreatRect, string.Empty, ThreatStyle)) {
 			wait = false;
 			threat = true;

@@ -271,7 +271,7 @@ bool sound_onClick;
 		BasebuttonScript basebuttonScript = gui_base_obj.GetComponent<BasebuttonScript>();
 
 		GameObject gui_event_obj = GameObject.FindGameObjectWithTag("GUI_event");
-		Help_ExitScript Help_ExitScript = gui_event_obj.GetComponent<Help_ExitScript>();
+		Help_ExitScript helpScript = gui_event_obj.GetComponent<Help_ExitScript>();
 
 		int tempIndex 					= PlayIndex;
 
@@ -308,7 +308,7 @@ bool sound_onClick;
 			basebuttonScript.onclick = false;
 		}
 
-		else if (Help_ExitScript.replay_onclick == true)
+		else if (helpScript.replay_onclick == true)
 		{
 			transform.GetComponent<AudioSource>().Stop();
 			transform.GetComponent<Animation>().Stop();
@@ -328,7 +328,7 @@ bool sound_onClick;
 			basebuttonScript.roar = false;
 			basebuttonScript.eat_1 = false;
 			basebuttonScript.walk_onClick = false;
-			Help_ExitScript.replay_onclick = false;
+			helpScript.replay_onclick = false;
 
 			// Also asks the joystick to return to its default angle and clears the tracker's show
 			// flag.

@@ -259,7 +259,7 @@ bool sound_onClick;
 		BasebuttonScript basebuttonScript = gui_base_obj.GetComponent<BasebuttonScript>();
 
 		GameObject gui_event_obj = GameObject.FindGameObjectWithTag("GUI_event");
-		Help_ExitScript Help_ExitScript = gui_event_obj.GetComponent<Help_ExitScript>();
+		Help_ExitScript helpScript = gui_event_obj.GetComponent<Help_ExitScript>();
 
 		int tempIndex 					= PlayIndex;
 
@@ -294,7 +294,7 @@ bool sound_onClick;
 			basebuttonScript.onclick = false;
 		}
 
-		else if (Help_ExitScript.replay_onclick == true)
+		else if (helpScript.replay_onclick == true)
 		{
 			transform.GetComponent<AudioSource>().Stop();
 			transform.GetComponent<Animation>().Stop();
@@ -314,7 +314,7 @@ bool sound_onClick;
 			basebuttonScript.roar = false;
 			basebuttonScript.eat_1 = false;
 			basebuttonScript.walk_onClick = false;
-			Help_ExitScript.replay_onclick = false;
+			helpScript.replay_onclick = false;
 
 			JoyScript.defaultAngle = true;
 			checkMarkerScript.bShowContent = false;

@@ -277,7 +277,7 @@ public class GlobalScript_6 : MonoBehaviour
 		Help_ExitScript GUI_Event_Script = GUI_EventObj.GetComponent<Help_ExitScript> ();
 		
 		// change motion when menu button is pushed
-		int bPlayIndex = PlayIndex;
+		int prevPlayIndex = PlayIndex;
 		
 		// A click takes precedence over replay in the same frame. Eat wins over roar, and if walk
 		// is false the index is left unchanged.
@@ -301,7 +301,7 @@ public class GlobalScript_6 : MonoBehaviour
 			
 			// Restart only on a real change, so clicking the active state again doesn't cut its
 			// sound.
-			if(bPlayIndex != PlayIndex)
+			if(prevPlayIndex != PlayIndex)
 			{
 				PlayStart = false;
 				transform.GetComponent<AudioSource>().Stop ();

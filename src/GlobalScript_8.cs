@@ -243,8 +243,8 @@ public class GlobalScript_8 : MonoBehaviour {
 	void CheckMenuState()
 	{
 		// 하단 메뉴버튼
-		GameObject objTracker 	   = GameObject.FindGameObjectWithTag ("GUI_base");
-		BasebuttonScript script    = objTracker.GetComponent<BasebuttonScript> ();
+		GameObject baseObj 	   = GameObject.FindGameObjectWithTag ("GUI_base");
+		BasebuttonScript script    = baseObj.GetComponent<BasebuttonScript> ();
 
 		// 도움말 / 종료버튼 및 다시보기 버튼
 		GameObject exObj 	   	   = GameObject.FindGameObjectWithTag ("GUI_event");

@@ -109,10 +109,10 @@ public class Menu_ButtonBelletro : MonoBehaviour
 	{
 		// Example: a 400x100 image on a 1280x720 screen gives width 640, height 160, placed at x
 		// 320, y 720-160-36 = 524.
-		float ra = (float)mExitImage.width/mExitImage.height;
+		float ratio = (float)mExitImage.width/mExitImage.height;
 		float bottomY = Screen.height * 0.05f;
 		float width = Screen.width * 0.5f;
-		float height = width / ra;
+		float height = width / ratio;
 		originRect = new Rect((Screen.width - width) / 2, (Screen.height - height) - bottomY, width, height);
 	}
 	

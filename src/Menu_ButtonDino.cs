@@ -81,7 +81,7 @@ public class Menu_ButtonDino : MonoBehaviour {
 
 	void GetGUIRect()
 	{
-		float temp = 10;
+		float margin = 10;
 		
 		float width = Screen.width;
 		float height = Screen.height;
@@ -93,8 +93,8 @@ public class Menu_ButtonDino : MonoBehaviour {
 		
 		width = Screen.width*0.06f;
 		height = width;
-		x = HelpHomeRect.width - width - (temp * 4);
-		y = HelpHomeRect.y + (temp * 4);
+		x = HelpHomeRect.width - width - (margin * 4);
+		y = HelpHomeRect.y + (margin * 4);
 		HelpCloseRect = new Rect(x,y,width,height);
 				
 		width = Screen.width*0.15f;
@@ -118,10 +118,10 @@ public class Menu_ButtonDino : MonoBehaviour {
 		// The notice keeps its image aspect ratio at half the screen width and sits 5% of the
 		// screen height above the bottom edge.
 		float ratio = (float)mExitImage.width / mExitImage.height;
-		float height = Screen.height * 0.05f;
+		float bottomY = Screen.height * 0.05f;
 		float width = Screen.width * 0.5f;
-		float original_height = width /  ratio;
-		originRect = new Rect((Screen.width - width) / 2, Screen.height - original_height - height, width, original_height);
+		float height = width /  ratio;
+		originRect = new Rect((Screen.width - width) / 2, Screen.height - height - bottomY, width, height);
 	}
 
 	void SetAnimationPlayMode()

@@ -110,10 +110,10 @@ public class Menu_ButtonPrincess : MonoBehaviour
 	{
 		// The popup keeps the image's aspect ratio: height = half screen width divided by
 		// width/height.
-		float ra = (float)mExitImage.width/mExitImage.height;
+		float ratio = (float)mExitImage.width/mExitImage.height;
 		float bottomY = Screen.height * 0.05f;
 		float width = Screen.width * 0.5f;
-		float height = width / ra;
+		float height = width / ratio;
 		originRect = new Rect((Screen.width - width) / 2, (Screen.height - height) - bottomY, width, height);
 	}
 	

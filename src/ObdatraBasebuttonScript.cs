@@ -637,8 +637,8 @@ public class ObdatraBasebuttonScript : MonoBehaviour
 		
 		// 카메라가 UI 레이어를 제외하고 RenderTexture에 렌더링하도록 설정
 		photoCam.cullingMask = -33;
-		// Masks out layer 5 (UI) so no GUI elements appear in the photo. Line 614 sets that bit
-		// back.
+		// Masks out layer 5 (UI) so no GUI elements appear in the photo. The
+		// cullingMask line after the render sets that bit back.
 		photoCam.targetTexture = renderTex;
 		photoCam.Render();
 		
@@ -699,12 +699,12 @@ public class ObdatraBasebuttonScript : MonoBehaviour
 	{
 		// Uses the objs array cached in Start, so targets made later are not seen here, unlike
 		// IsTracking.
-		foreach(GameObject g in objs)
+		foreach(GameObject target in objs)
 		{
-			Vuforia.DefaultTrackableEventHandler w = g.GetComponentInChildren<Vuforia.DefaultTrackableEventHandler>();
-			if(w.markerfindFlag == true)
+			Vuforia.DefaultTrackableEventHandler tracker = target.GetComponentInChildren<Vuforia.DefaultTrackableEventHandler>();
+			if(tracker.markerfindFlag == true)
 			{
-				scriptNum = w.pageID;
+				scriptNum = tracker.pageID;
 				
 				return true;
 			}

@@ -267,8 +267,8 @@ public class ObdatraHelp_ExitScript : MonoBehaviour
 		/// </summary>
 		public bool GetTrackerState ()
 		{
-				GameObject[] Targets = GameObject.FindGameObjectsWithTag ("Target");
-				foreach (GameObject targetObject in Targets) {
+				GameObject[] targets = GameObject.FindGameObjectsWithTag ("Target");
+				foreach (GameObject targetObject in targets) {
 						DefaultTrackableEventHandler trackStateScript = targetObject.GetComponentInChildren<DefaultTrackableEventHandler> ();
 						if (trackStateScript.markerfindFlag == true) {
 								ContentID = trackStateScript.pageID;

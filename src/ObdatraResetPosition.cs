@@ -28,10 +28,10 @@ public class ObdatraResetPosition : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// initValue records which side the last slide went to, so the start pose and offset are taken
-	/// only once per change.
+	/// movingToMain records which side the last slide went to, so the start pose and offset are
+	/// taken only once per change.
 	/// </summary>
-	private bool initValue = false;
+	private bool movingToMain = false;
 	private int count = 0;
 	
 	void Start () {
@@ -47,10 +47,10 @@ public class ObdatraResetPosition : MonoBehaviour {
 	}
 	
 	void Update () {
-		// initValue starts false, so if no marker is seen at start diffPosition stays zero and
+		// movingToMain starts false, so if no marker is seen at start diffPosition stays zero and
 		// the object jumps to the screen pose read in Start after SPEED frames.
 		if (checkMarkerScript.markerfindFlag == false) {
-			if(initValue) {
+			if(movingToMain) {
 				ScreenPosition = mTargetObj.transform.position;
 				ScreenRotation = mTargetObj.transform.rotation;
 				
@@ -58,7 +58,7 @@ public class ObdatraResetPosition : MonoBehaviour {
 				diffPosition.y = ScreenPosition.y - MainPosition.y;
 				diffPosition.z = ScreenPosition.z - MainPosition.z;
 				
-				initValue = false;
+				movingToMain = false;
 				
 				count = 0;
 			}
@@ -79,7 +79,7 @@ public class ObdatraResetPosition : MonoBehaviour {
 		
 			transform.rotation = ScreenRotation;
 		} else {
-			if(!initValue) {
+			if(!movingToMain) {
 				ScreenPosition = mTargetObj.transform.position;
 				ScreenRotation = mTargetObj.transform.rotation;
 				
@@ -87,7 +87,7 @@ public class ObdatraResetPosition : MonoBehaviour {
 				diffPosition.y = MainPosition.y - ScreenPosition.y;
 				diffPosition.z = MainPosition.z - ScreenPosition.z;
 				
-				initValue = true;
+				movingToMain = true;
 				
 				count = 0;
 			}

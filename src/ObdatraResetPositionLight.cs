@@ -27,7 +27,7 @@ public class ObdatraResetPositionLight : MonoBehaviour
 		private Vector3 resultPosition;
 		
 		
-		private bool initValue = false;
+		private bool movingToMain = false;
 		private int count = 0;
 		
 		void Start ()
@@ -45,10 +45,10 @@ public class ObdatraResetPositionLight : MonoBehaviour
 	
 		void Update ()
 		{
-				// Before the marker is first found initValue is false, so no offset is taken and
-				// the object snaps to the light's screen pose read in Start after SPEED frames.
+				// Before the marker is first found movingToMain is false, so no offset is taken
+				// and the object snaps to the light's screen pose read in Start after SPEED frames.
 				if (checkMarkerScript.markerfindFlag == false) {
-						if (initValue) {
+						if (movingToMain) {
 								ScreenPosition = mTargetObj.transform.position;
 								ScreenRotation = mTargetObj.transform.rotation;
 								
@@ -56,7 +56,7 @@ public class ObdatraResetPositionLight : MonoBehaviour
 								diffPosition.y = ScreenPosition.y - MainPosition.y;
 								diffPosition.z = ScreenPosition.z - MainPosition.z;
 								
-								initValue = false;
+								movingToMain = false;
 								
 								count = 0;
 						}
@@ -79,7 +79,7 @@ public class ObdatraResetPositionLight : MonoBehaviour
 				} else {
 						// The first frame the marker is found, the slide starts from the screen
 						// pose, even if the previous slide had not finished.
-						if (initValue == false) {
+						if (movingToMain == false) {
 								ScreenPosition = mTargetObj.transform.position;
 								ScreenRotation = mTargetObj.transform.rotation;
 								
@@ -87,7 +87,7 @@ public class ObdatraResetPositionLight : MonoBehaviour
 								diffPosition.y = MainPosition.y - ScreenPosition.y;
 								diffPosition.z = MainPosition.z - ScreenPosition.z;
 								
-								initValue = true;
+								movingToMain = true;
 								
 								count = 0;
 						}

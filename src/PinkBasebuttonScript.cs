@@ -146,7 +146,7 @@ public class PinkBasebuttonScript : MonoBehaviour
 	public void GetButtonRect ()
 	{
 		// Rects are computed once at start, in pixels, from the screen size at that time.
-		float ba = 10.0f;
+		float margin = 10.0f;
 		
 		float bw = Screen.width;
 		float bh = Screen.height;
@@ -160,14 +160,14 @@ public class PinkBasebuttonScript : MonoBehaviour
 		bh = bw;
 		// Example at 1920 wide: bw = 115.2, help x = 1920 - 230.4 - 30 = 1659.6 and home x = 1920
 		// - 115.2 - 20 = 1784.8, leaving a 10-pixel gap, with both at y = 20.
-		bx = Screen.width - (bw * 2.0f) - (ba * 3.0f);
-		by = ba * 2.0f;
+		bx = Screen.width - (bw * 2.0f) - (margin * 3.0f);
+		by = margin * 2.0f;
 		HelpRect = new Rect (bx, by, bw, bh);
 		
 		bw = Screen.width * 0.06f;
 		bh = bw;
-		bx = Screen.width - (bw) - (ba * 2);
-		by = ba * 2.0f;
+		bx = Screen.width - (bw) - (margin * 2);
+		by = margin * 2.0f;
 		HomeRect = new Rect (bx, by, bw, bh);
 		
 		bw = Screen.width * 0.06f;

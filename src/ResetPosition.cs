@@ -17,7 +17,7 @@ public class ResetPosition : MonoBehaviour {
 	Vector3 diffPosition;
 	Vector3 resultPosition;
 
-	bool initValue;
+	bool movingToMain;
 
 	int count;
 	int SPEED = 20;
@@ -39,9 +39,9 @@ public class ResetPosition : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (!checkMarkerScript.markerfindFlag) {
-			// initValue records which side the object last moved toward, so the start point and
+			// movingToMain records which side the object last moved toward, so the start point and
 			// offset are taken only on the frame the marker state changes.
-			if(initValue) {
+			if(movingToMain) {
 				ScreenPosition = mTargetObj.transform.position;
 				ScreenRotation = mTargetObj.transform.rotation;
 
@@ -49,7 +49,7 @@ public class ResetPosition : MonoBehaviour {
 				diffPosition.y = ScreenPosition.y - MainPosition.y;
 				diffPosition.z = ScreenPosition.z - MainPosition.z;
 
-				initValue = false;
+				movingToMain = false;
 				count = 0;
 			}
 
@@ -71,7 +71,7 @@ public class ResetPosition : MonoBehaviour {
 			this.transform.rotation = ScreenRotation;
 		}
 		else {
-			if(!initValue) {
+			if(!movingToMain) {
 				ScreenPosition = mTargetObj.transform.position;
 				ScreenRotation = mTargetObj.transform.rotation;
 
@@ -79,7 +79,7 @@ public class ResetPosition : MonoBehaviour {
 				diffPosition.y = MainPosition.y - ScreenPosition.y;
 				diffPosition.z = MainPosition.z - ScreenPosition.z;
 
-				initValue = true;
+				movingToMain = true;
 				count = 0;
 			}
 			count++;

@@ -168,11 +168,11 @@ public class WalkScript2 : MonoBehaviour {
 			{
 				// When the joystick is released, a footprint is hidden only after its own
 				// animation has finished, so a step in progress stays visible.
-				for(int cnt = 0; cnt < footEffect.Length; cnt++)
+				for(int i = 0; i < footEffect.Length; i++)
 				{
-					if(!footEffect[cnt].transform.GetComponent<Animation>().isPlaying)
+					if(!footEffect[i].transform.GetComponent<Animation>().isPlaying)
 					{
-						SetRenderControl(footEffect[cnt],false);
+						SetRenderControl(footEffect[i],false);
 					}
 				}
 			}
@@ -221,9 +221,9 @@ public class WalkScript2 : MonoBehaviour {
 		else
 		{
 			// While this marker is not the one shown, every footprint is hidden at once.
-			for(int cnt = 0; cnt < footEffect.Length; cnt++)
+			for(int i = 0; i < footEffect.Length; i++)
 			{
-				SetRenderControl(footEffect[cnt],false);
+				SetRenderControl(footEffect[i],false);
 			}
 		}
 #endregion
